@@ -42,7 +42,7 @@ namespace Zalmera
 
         void HandleGround(Collider2D coll)
         {
-            SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Beach Ball - Drop", spatialTransform: transform, randomizePitch: true);
+            SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Beach Ball - Drop", parentObj: transform);
         }
 
         void HandleHitGround(Collision2D coll)
@@ -55,7 +55,7 @@ namespace Zalmera
                 pc.RigidbodyObj.isKinematic = true;
             }
 
-            SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Beach Ball - Drop", spatialTransform: transform, randomizePitch: true);
+            SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Beach Ball - Drop", parentObj: transform);
 
             // The threshold only ever goes down. It ends up at the weakest bounce so far.
             if (rel < lastVelocity)

@@ -3,12 +3,6 @@ using UnityEngine;
 
 namespace Zalmera
 {
-    public enum LiquidType
-    {
-        None,
-        Milk,
-        Water
-    }
     /// <summary>
     /// Pours into empty glasses and refills with water at a running sink. Each bottle holds
     /// defCounter pours; milk also refills on its own after 30 s.

@@ -3,10 +3,6 @@ using UnityEngine;
 
 namespace Zalmera
 {
-    public enum CerealsType{
-        CornFlakes,
-        CircleFlakes
-    }
     /// <summary>
     /// CounterState, from 0 to 3, is the fill level. Level n shows sprite n-1 from the array
     /// matching the cereal type.

@@ -9,7 +9,8 @@ namespace Zalmera
     {
         Nanny,
         Toddler,
-        Male
+        Male,
+        MALE
     };
 
     public enum AttachedObjType

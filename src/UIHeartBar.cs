@@ -58,7 +58,7 @@ namespace Zalmera
                 if (!this.hearts[index].activeSelf)
                     return;
             }
-            SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Win Gift Effect", 1f, false, false, true, 0.0f, (AudioClip)null, false);
+            SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Win Gift Effect", 1f, false, false, true, 0.0f, (Transform)null, false);
         }
 
         public void HandleClickGift()

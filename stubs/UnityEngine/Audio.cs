@@ -1,0 +1,47 @@
+// Stand-in for the Unity engine (not Unity): audio clips and sources. The speaker's stand-in prints
+// "sound: NAME" through Debug.Log on each Play.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length { get; private set; }
+
+        public AudioClip() { }
+
+        /// <summary>A blank placeholder with a name and a length in seconds.</summary>
+        public AudioClip(string name, float length)
+        {
+            this.name = name;
+            this.length = length;
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        float startTime;
+        bool playing;
+
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public float volume { get; set; } = 1;
+        public float spatialBlend { get; set; }
+
+        /// <summary>True from Play until the clip's length has passed after its delay, or until Stop if it loops.</summary>
+        public bool isPlaying
+        {
+            get { return playing && clip != null && (loop || Time.time < startTime + clip.length); }
+        }
+
+        public void Play() { PlayDelayed(0); }
+
+        public void PlayDelayed(float delay)
+        {
+            playing = true;
+            startTime = Time.time + delay;
+            Debug.Log("sound: " + (clip == null ? "" : clip.name) + (mute ? " (muted)" : ""));
+        }
+
+        public void Stop() { playing = false; }
+    }
+}
