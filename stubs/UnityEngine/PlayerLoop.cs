@@ -22,6 +22,12 @@ namespace UnityEngine
 
         public static int frameCount { get; private set; }
 
+        /// <summary>The scene's objects, active or not, in the order they were made; prefabs are left out.</summary>
+        public static GameObject[] sceneObjects
+        {
+            get { return objects.FindAll(o => o.InScene).ToArray(); }
+        }
+
         sealed class InvokeEntry
         {
             internal MonoBehaviour target;

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Zalmera.Example;
+
+namespace Zalmera.Tests
+{
+    /// <summary>
+    /// A fresh game for each test: the host's world, a save folder of its own, and the log (sounds
+    /// played) kept in a list.
+    /// </summary>
+    public class Game : IDisposable
+    {
+        public readonly List<string> log = new List<string>();
+        public readonly World world;
+        readonly string saveDir = Path.Combine(Path.GetTempPath(), "zalmera-test-" + Guid.NewGuid().ToString("N"));
+
+        public Game()
+        {
+            Application.persistentDataPath = saveDir;
+            Debug.output = log.Add;
+            UnityEngine.Random.InitState(1);
+            world = World.Create();
+            Player.Step();
+        }
+
+        /// <summary>The same save folder, a new start of the game.</summary>
+        public World Restart()
+        {
+            log.Clear();
+            World w = World.Create();
+            Player.Step();
+            return w;
+        }
+
+        public List<string> Sounds()
+        {
+            List<string> sounds = log.FindAll(l => l.StartsWith("sound: ")).ConvertAll(l => l.Substring(7));
+            log.Clear();
+            return sounds;
+        }
+
+        public static GameObject Find(string name) { return World.Find(name); }
+
+        public static float CameraX { get { return Camera.main.transform.position.x; } }
+
+        public void Dispose()
+        {
+            Assert.Empty(PlayerLoop.errors);
+            Debug.output = Console.WriteLine;
+            if (Directory.Exists(saveDir)) Directory.Delete(saveDir, true);
+        }
+    }
+}
