@@ -51,6 +51,52 @@ namespace Zalmera.Example
             return box;
         }
 
+        /// <summary>
+        /// A prop the player can pick: a sprite, a solid polygon, a trigger box for the pointer, and a
+        /// PickController that sorts it by height at start.
+        /// </summary>
+        public static PickController Prop(string name, Transform parent, float x, float y, float width, float height, string targetTag)
+        {
+            GameObject go = Obj(name, parent, x, y, "Untagged", Pick);
+            SpriteRenderer sr = Sprite(go, name, width, height);
+            go.AddComponent<PolygonCollider2D>();
+            PickController pc = go.AddComponent<PickController>();
+            go.GetComponent<BoxCollider2D>().isTrigger = true;
+            pc.MainSprite = sr;
+            pc.targetTag = targetTag;
+            pc.interactLayers = (1 << 0) | (1 << Freeze);
+            pc.setOrderAtStart = true;
+            return pc;
+        }
+
+        /// <summary>A drop spot on L_INTERACT with a pivot child where attached objects sit.</summary>
+        public static PlaceHolder Holder(string name, Transform parent, float x, float y, float width, float height, string tag,
+            bool attach = true, bool acceptMultiObjs = false)
+        {
+            GameObject go = Obj(name, parent, x, y, tag, Interact);
+            Box(go, width, height, true);
+            PlaceHolder ph = go.AddComponent<PlaceHolder>();
+            ph.attach = attach;
+            ph.acceptMultiObjs = acceptMultiObjs;
+            ph.pivot = Obj(name + "Pivot", go.transform, 0, 0).transform;
+            return ph;
+        }
+
+        /// <summary>A solid surface tagged Collider.</summary>
+        public static GameObject Surface(string name, Transform parent, float x, float y, float width, float height, int layer = 0)
+        {
+            GameObject go = Obj(name, parent, x, y, "Collider", layer);
+            Box(go, width, height);
+            return go;
+        }
+
+        public static Sprite[] Sprites(string name, int count, float width, float height)
+        {
+            Sprite[] sprites = new Sprite[count];
+            for (int i = 0; i < count; i++) sprites[i] = new Sprite(name + i, width, height);
+            return sprites;
+        }
+
         /// <summary>A clip the SoundManager can find by name.</summary>
         public AudioClip Clip(string name, float length = 1)
         {

@@ -70,8 +70,8 @@ namespace Zalmera.Example
             input.IgnoreUILayer = 1 << Build.UI;
         }
 
-        /// <summary>A room: its limits and navigator (the limits array), and a floor tagged Collider.</summary>
-        GameObject Room(string name, float left, float right)
+        /// <summary>A room: its limits and navigator (the limits array), and a floor band on L_FREEZE tagged Collider.</summary>
+        GameObject Room(string name, float left, float right, float floorRight = float.NaN)
         {
             GameObject room = Build.Obj(name, root.transform, 0, 0);
             Transform[] limits =
@@ -88,8 +88,8 @@ namespace Zalmera.Example
                 case "Yard": screen.limitsOutside = limits; break;
                 case "Aquarium": screen.limitsAquarium = limits; break;
             }
-            GameObject floor = Build.Obj(name + "Floor", room.transform, (left + right) / 2, -4.5f, "Collider", Build.Freeze);
-            Build.Box(floor, right - left, 1);
+            if (float.IsNaN(floorRight)) floorRight = right;
+            Build.Surface(name + "Floor", room.transform, (left + floorRight) / 2, -3.5f, floorRight - left, 3, Build.Freeze);
             return room;
         }
 
@@ -129,10 +129,83 @@ namespace Zalmera.Example
 
         void Inside()
         {
-            GameObject room = Room("Inside", 50, 100);
-            SceneButton("InsideToBathroom", room.transform, 77, 4, Scene.Bathroom);
-            SceneButton("InsideToTitle", room.transform, 91, 4, Scene.Title);
-            GoToSceneButton("DoorToYard", room.transform, 90, -2, Scene.Yard);
+            GameObject room = Room("Inside", 50, 100, 86);
+            Transform r = room.transform;
+            SceneButton("InsideToBathroom", r, 77, 4, Scene.Bathroom);
+            SceneButton("InsideToTitle", r, 91, 4, Scene.Title);
+            GoToSceneButton("DoorToYard", r, 91.5f, 0.5f, Scene.Yard);
+            PickAndDrop(r);
+        }
+
+        /// <summary>Job 3: surfaces, drop spots and props of the inside room.</summary>
+        void PickAndDrop(Transform r)
+        {
+            Build.Surface("Hall", r, 93, -4, 14, 2).AddComponent<OverriderSortOrder>().sortingOrder = 5;
+            GameObject table = Build.Surface("Table", r, 81.5f, -0.1f, 3, 0.2f);
+            Build.Sprite(table, "Table", 3, 0.2f, 200);
+            TableCollider tc = table.AddComponent<TableCollider>();
+            tc.parentGameObject = table.transform;
+            tc.defSortingOrder = 400;
+            GameObject fridge = Build.Surface("FridgeShelf", r, 88.5f, 0.9f, 1.4f, 0.2f);
+            FridgeShelf fs = fridge.AddComponent<FridgeShelf>();
+            fs.parentGameObject = fridge.transform;
+            fs.defSortingOrder = 300;
+            GameObject wardrobe = Build.Surface("WardrobeShelf", r, 90.5f, 0.9f, 1.4f, 0.2f);
+            wardrobe.AddComponent<WardrobeShelf>().parentGameObject = wardrobe.transform;
+
+            Build.Holder("Shelf", r, 80, 2.5f, 3, 1, "ShelfPlaceHolder", true, true).gameObject.AddComponent<ShelfItems>();
+            PlaceHolder chair = Build.Holder("Chair", r, 85, -1, 1.5f, 1.5f, "ChairPlaceHolder", true, true);
+            chair.pivot.localPosition = new Vector3(0, 0.3f, 0);
+            chair.gameObject.AddComponent<DetachObject>();
+            Build.Holder("Wall", r, 86, 3.2f, 3, 1.6f, "PaintingsPlaceHolder");
+            GameObject window = Build.Obj("Window", r, 89, 3.5f, "NoPlaceHolder", Build.Interact);
+            Build.Box(window, 1.5f, 1.5f, true);
+            GameObject vaseSpot = Build.Obj("VaseSpot", r, 82.5f, 0.6f, "VasePlaceHolder", Build.Interact);
+            Build.Box(vaseSpot, 1, 1, true);
+            Build.Obj("VaseSpotPivot", vaseSpot.transform, 0, 0.2f, "Pivot");
+            r.gameObject.AddComponent<PlaceHoldersManager>().placeholders =
+                new Collider2D[] { window.GetComponent<Collider2D>(), vaseSpot.GetComponent<Collider2D>() };
+
+            PickController teddy = Build.Prop("Teddy", r, 78, -2.3f, 1, 1.4f, "ShelfPlaceHolder,ChairPlaceHolder");
+            teddy.gameObject.AddComponent<TeddyBear>().ignoreCollider = table.GetComponent<Collider2D>();
+            teddy.gameObject.AddComponent<IgnoreColliders>().ignoreColliders = new[] { fridge.GetComponent<Collider2D>() };
+            PickController hat = Build.Prop("Hat", r, 79.5f, -3, 1, 0.6f, "ShelfPlaceHolder");
+            hat.transform.eulerAngles = new Vector3(0, 0, 20);
+            hat.gameObject.AddComponent<Hat>();
+            Build.Prop("Painting", r, 81, -3, 1.6f, 1.2f, "PaintingsPlaceHolder").gameObject.AddComponent<Paintings>();
+            Build.Prop("Ball", r, 83, -3, 0.8f, 0.8f, "NoPlaceHolder,ShelfPlaceHolder,ChairPlaceHolder").gameObject.AddComponent<MovableItem>();
+            Build.Prop("Vase", r, 87, -2.5f, 0.6f, 1, "VasePlaceHolder").gameObject.AddComponent<AttachObject>();
+            Build.Prop("CookieLid", r, 84.5f, -3, 1, 0.3f, "CookieBoxPlaceHolder");
+
+            GameObject prefabs = new GameObject("Prefabs");
+            prefabs.isPrefab = true;
+            PlaceHolder box = Build.Holder("CookieBox", r, 81, 0.5f, 1.2f, 1, "CookieBoxPlaceHolder");
+            box.transform.position = new Vector3(81, 0.5f, -1);
+            box.pivot.localPosition = new Vector3(0, 0.5f, 0);
+            SpawnerPlaceHolder spawner = box.gameObject.AddComponent<SpawnerPlaceHolder>();
+            spawner.spriteStates = Build.Sprites("CookieBox", 4, 1.2f, 1);
+            spawner.sr = Build.Sprite(box.gameObject, "CookieBox", 1.2f, 1, 410);
+            spawner.sr.sprite = spawner.spriteStates[3];
+            spawner.prefab = Build.Prop("Cookie", prefabs.transform, 0, 0, 0.5f, 0.5f, "").transform;
+            box.gameObject.AddComponent<CookieTop>().box = spawner.sr;
+
+            GameObject tissues = Build.Obj("TissueBox", r, 90.5f, -2.5f, "TissuePlaceHolder", Build.Interact);
+            tissues.transform.position = new Vector3(90.5f, -2.5f, -1);
+            Build.Box(tissues, 1, 1, true);
+            SpawnerPlaceHolder tissueSpawner = tissues.AddComponent<SpawnerPlaceHolder>();
+            tissueSpawner.spriteStates = Build.Sprites("TissueBox", 3, 1, 1);
+            tissueSpawner.sr = Build.Sprite(tissues, "TissueBox", 1, 1, 300);
+            tissueSpawner.sr.sprite = tissueSpawner.spriteStates[0];
+            tissueSpawner.prefab = Tissue("Tissue", prefabs.transform, 0, 0).transform;
+            Tissue("Tissue", r, 88.5f, -2.7f);
+        }
+
+        static Tissue Tissue(string name, Transform parent, float x, float y)
+        {
+            PickController pc = Build.Prop(name, parent, x, y, 0.6f, 0.6f, "TissuePlaceHolder");
+            Tissue tissue = pc.gameObject.AddComponent<Tissue>();
+            tissue.sprites = new[] { pc.MainSprite.sprite, new Sprite("TissueOver", 0.6f, 0.6f) };
+            return tissue;
         }
 
         void Yard()

@@ -54,7 +54,7 @@ namespace Zalmera.Tests
                 Player.Tap(-20, -1);
                 g.Sounds();
 
-                Player.Down(90, -2);
+                Player.Down(91.5f, 0.5f);
                 Assert.Equal(Scene.Inside, g.world.screen.SelectedScene);
                 Player.Up();
 
