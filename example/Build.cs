@@ -78,7 +78,7 @@ namespace Zalmera.Example
             PlaceHolder ph = go.AddComponent<PlaceHolder>();
             ph.attach = attach;
             ph.acceptMultiObjs = acceptMultiObjs;
-            ph.pivot = Obj(name + "Pivot", go.transform, 0, 0).transform;
+            ph.pivot = Obj("pivot", go.transform, 0, 0).transform;
             return ph;
         }
 

@@ -7,7 +7,7 @@ namespace Zalmera.Example
     /// The scene the game's Unity scenes would hold, built in code: the managers, the camera and one
     /// builder a room. Everything is made under an inactive root, then woken at once, as a scene loads.
     /// </summary>
-    public class World
+    public partial class World
     {
         public readonly Build build = new Build();
         public GameObject root;
@@ -125,6 +125,7 @@ namespace Zalmera.Example
         {
             GameObject room = Room("Bathroom", 0, 40);
             SceneButton("BathroomToInside", room.transform, 16, 4, Scene.Inside);
+            Toilets(room.transform);
         }
 
         void Inside()
@@ -133,8 +134,10 @@ namespace Zalmera.Example
             Transform r = room.transform;
             SceneButton("InsideToBathroom", r, 77, 4, Scene.Bathroom);
             SceneButton("InsideToTitle", r, 91, 4, Scene.Title);
-            GoToSceneButton("DoorToYard", r, 91.5f, 0.5f, Scene.Yard);
+            GameObject door = GoToSceneButton("DoorToYard", r, 91.5f, 0.5f, Scene.Yard);
+            Build.Box(Build.Obj("DoorToYardNavigator", door.transform, 0, 0, "Navigator", Build.Interact), 1.5f, 3, true);
             PickAndDrop(r);
+            Bedroom(r);
         }
 
         /// <summary>Job 3: surfaces, drop spots and props of the inside room.</summary>

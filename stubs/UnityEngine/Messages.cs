@@ -62,6 +62,30 @@ namespace UnityEngine
     }
 
     /// <summary>
+    /// What Unity's serializer gives the public fields of a script loaded with a scene or copied by
+    /// Instantiate: no string, array, list or serializable class is left null.
+    /// </summary>
+    static class Serializer
+    {
+        internal static void Defaults(MonoBehaviour mb)
+        {
+            for (Type type = mb.GetType(); type.Assembly != typeof(Object).Assembly; type = type.BaseType)
+            {
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (f.GetValue(mb) != null || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+                    Type t = f.FieldType;
+                    if (t == typeof(string)) f.SetValue(mb, "");
+                    else if (t.IsArray) f.SetValue(mb, Array.CreateInstance(t.GetElementType(), 0));
+                    else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(mb, Activator.CreateInstance(t));
+                    else if (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t))
+                        f.SetValue(mb, Activator.CreateInstance(t));
+                }
+            }
+        }
+    }
+
+    /// <summary>
     /// Instantiate: copies game objects, transforms and components. Scripts keep their public fields, as
     /// Unity's serializer does; the engine's own components keep all their state but the runtime links.
     /// </summary>

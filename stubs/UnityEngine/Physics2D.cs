@@ -242,17 +242,21 @@ namespace UnityEngine
                 if (body == null) continue;
                 List<Collider2D> own = all.FindAll(c => c.gameObject == o);
                 if (!body.isKinematic) Fall(body, own.FindAll(c => !c.isTrigger), all, dt);
+            }
 
-                foreach (Collider2D a in own)
+            Dictionary<Collider2D, Bounds> bounds = new Dictionary<Collider2D, Bounds>();
+            foreach (Collider2D c in all) bounds[c] = c.bounds;
+            foreach (Collider2D a in all)
+            {
+                GameObject o = a.gameObject;
+                if (o.GetComponent<Rigidbody2D>() == null) continue;
+                foreach (Collider2D b in all)
                 {
-                    foreach (Collider2D b in all)
-                    {
-                        if (b.gameObject == o || !(a.isTrigger || b.isTrigger) || ignored.Contains((a, b))) continue;
-                        if (reported.Contains((b, a)) || !a.Usable || !b.Usable || !Overlap(a.bounds, b.bounds)) continue;
-                        reported.Add((a, b));
-                        Send(o, "OnTriggerStay2D", b);
-                        Send(b.gameObject, "OnTriggerStay2D", a);
-                    }
+                    if (b.gameObject == o || !(a.isTrigger || b.isTrigger) || ignored.Contains((a, b))) continue;
+                    if (reported.Contains((b, a)) || !Overlap(bounds[a], bounds[b]) || !a.Usable || !b.Usable) continue;
+                    reported.Add((a, b));
+                    Send(o, "OnTriggerStay2D", b);
+                    Send(b.gameObject, "OnTriggerStay2D", a);
                 }
             }
         }
@@ -267,23 +271,31 @@ namespace UnityEngine
             List<Collider2D> solids = all.FindAll(s => !s.isTrigger && s.gameObject != body.gameObject && s.Usable
                 && s.bounds.min.x <= b.max.x && s.bounds.max.x >= b.min.x && !own.Exists(c => ignored.Contains((c, s))));
 
-            foreach (Collider2D s in solids)
-            {
-                if (Math.Abs(s.TopAt(x) - bottom) <= contact)
-                {
-                    body.velocity = Vector2.zero;
-                    return;
-                }
-            }
-
-            Vector2 v = body.velocity + new Vector2(0, gravity * body.gravityScale * dt);
-            float newBottom = bottom + v.y * dt;
             Collider2D landed = null;
             float top = float.NegativeInfinity;
+            bool resting = false;
             foreach (Collider2D s in solids)
             {
                 float t = s.TopAt(x);
-                if (t <= bottom + contact && t >= newBottom && t > top) { top = t; landed = s; }
+                if (Math.Abs(t - bottom) <= contact) resting = true;
+                else if (t > bottom && bottom >= s.bounds.min.y && t > top) { top = t; landed = s; }
+            }
+
+            // A body that starts inside a solid is pushed out on top of it, as the physics engine does.
+            Vector2 v = body.velocity + new Vector2(0, gravity * body.gravityScale * dt);
+            if (landed == null && resting)
+            {
+                body.velocity = Vector2.zero;
+                return;
+            }
+            if (landed == null)
+            {
+                float newBottom = bottom + v.y * dt;
+                foreach (Collider2D s in solids)
+                {
+                    float t = s.TopAt(x);
+                    if (t <= bottom + contact && t >= newBottom && t > top) { top = t; landed = s; }
+                }
             }
 
             Transform tr = body.transform;

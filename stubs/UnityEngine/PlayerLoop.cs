@@ -136,6 +136,9 @@ namespace UnityEngine
             {
                 foreach (GameObject o in changed)
                     foreach (MonoBehaviour mb in o.GetComponents<MonoBehaviour>())
+                        if (!mb.awoken) Serializer.Defaults(mb);
+                foreach (GameObject o in changed)
+                    foreach (MonoBehaviour mb in o.GetComponents<MonoBehaviour>())
                         if (o.activeInHierarchy) Wake(mb);
             }
             else
