@@ -46,9 +46,9 @@ namespace Zalmera.Example
             c.SitDownPosition = Pose(name + "Sit", w, h * 0.8f, -0.2f);
             c.SleepPosition = Pose(name + "Sleep", w, h, 0);
             CharacterPositions p = c.StandUpPosition;
-            c.phUniform = Build.Holder(name + "Uniform", go.transform, 0, 0, w, h / 2, uniformTag).transform;
-            c.phMask = Build.Holder(name + "Mask", go.transform, 0, p.maskPos.y, 0.5f, 0.4f, "MaskPlaceHolder").transform;
-            c.phHat = Build.Holder(name + "HatSpot", go.transform, 0, p.hatPos.y, 0.6f, 0.4f, "HatPlaceHolder").transform;
+            c.phUniform = Build.Holder(name + "Uniform", go.transform, 0, 0, w, h / 2, uniformTag, true, true).transform;
+            c.phMask = Build.Holder(name + "Mask", go.transform, 0, p.maskPos.y, 0.5f, 0.4f, "MaskPlaceHolder", true, true).transform;
+            c.phHat = Build.Holder(name + "HatSpot", go.transform, 0, p.hatPos.y, 0.6f, 0.4f, "HatPlaceHolder", true, true).transform;
             c.phLeftHand = Build.Holder(name + "LeftHand", go.transform, -w / 2, 0, 0.4f, 0.4f, "LeftHandPlaceHolder").transform;
             c.phRightHand = Build.Holder(name + "RightHand", go.transform, w / 2, 0, 0.4f, 0.4f, "RightHandPlaceHolder").transform;
             c.phMouth = Build.Holder(name + "Mouth", go.transform, 0, p.mouthPos.y, 0.3f, 0.3f, "MouthPlaceHolder").transform;
@@ -91,7 +91,7 @@ namespace Zalmera.Example
             car.AddComponent<ShopCar>();
             PlaceHolder seat = Build.Holder("CarSeat", car.transform, -0.5f, 0.3f, 1, 1, "CarPlaceHolder", true);
             seat.pivot.localPosition = new Vector3(0, 0.8f, 0);
-            Build.Holder("CarDirection", car.transform, 0.9f, 1.5f, 1, 3, "CarDirectionPlaceHolder", true);
+            Build.Holder("CarDirection", car.transform, 0, 2, 1, 3, "CarDirectionPlaceHolder", true);
 
             GameObject rail = Build.Obj("WardrobeRail", r, 68.25f, 2.5f, "WardrobePlaceHolder", Build.Interact);
             Build.Box(rail, 3, 1.5f, true);
@@ -114,7 +114,7 @@ namespace Zalmera.Example
 
         void Toilets(Transform r)
         {
-            GameObject wc = Build.Obj("WCNanny", r, 6, -2.8f, "Untagged", Build.Interact);
+            GameObject wc = Build.Obj("WCNanny", r, 6, -2.8f);
             Build.Sprite(wc, "WC", 1.2f, 1.4f, 100);
             BoxCollider2D wcBox = Build.Box(wc, 1.2f, 1.4f, true);
             PlaceHolder wcHolder = Build.Holder("WCNannyHolder", wc.transform, 0, 0.2f, 1.2f, 1, "WCNannyPlaceHolder", true);
