@@ -55,18 +55,32 @@ namespace Zalmera.Example
         /// A prop the player can pick: a sprite, a solid polygon, a trigger box for the pointer, and a
         /// PickController that sorts it by height at start.
         /// </summary>
-        public static PickController Prop(string name, Transform parent, float x, float y, float width, float height, string targetTag)
+        public static PickController Prop(string name, Transform parent, float x, float y, float width, float height, string targetTag,
+            bool childSprite = false)
         {
             GameObject go = Obj(name, parent, x, y, "Untagged", Pick);
-            SpriteRenderer sr = Sprite(go, name, width, height);
-            go.AddComponent<PolygonCollider2D>();
+            SpriteRenderer sr = Sprite(childSprite ? Obj(name + "Sprite", go.transform, 0, 0) : go, name, width, height);
+            go.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-width / 2, -height / 2), new Vector2(width / 2, -height / 2),
+                new Vector2(width / 2, height / 2), new Vector2(-width / 2, height / 2) };
             PickController pc = go.AddComponent<PickController>();
-            go.GetComponent<BoxCollider2D>().isTrigger = true;
+            BoxCollider2D box = go.GetComponent<BoxCollider2D>();
+            box.size = new Vector2(width, height);
+            box.isTrigger = true;
             pc.MainSprite = sr;
             pc.targetTag = targetTag;
             pc.interactLayers = (1 << 0) | (1 << Freeze);
             pc.setOrderAtStart = true;
             return pc;
+        }
+
+        /// <summary>A trigger on L_INTERACT with a child point, for the scripts that read GetChild(0).</summary>
+        public static GameObject Spot(string name, Transform parent, float x, float y, float width, float height, string tag,
+            float pointY = 0)
+        {
+            GameObject go = Obj(name, parent, x, y, tag, Interact);
+            Box(go, width, height, true);
+            Obj(name + "Point", go.transform, 0, pointY);
+            return go;
         }
 
         /// <summary>A drop spot on L_INTERACT with a pivot child where attached objects sit.</summary>

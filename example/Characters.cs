@@ -52,6 +52,7 @@ namespace Zalmera.Example
             c.phLeftHand = Build.Holder(name + "LeftHand", go.transform, -w / 2, 0, 0.4f, 0.4f, "LeftHandPlaceHolder").transform;
             c.phRightHand = Build.Holder(name + "RightHand", go.transform, w / 2, 0, 0.4f, 0.4f, "RightHandPlaceHolder").transform;
             c.phMouth = Build.Holder(name + "Mouth", go.transform, 0, p.mouthPos.y, 0.3f, 0.3f, "MouthPlaceHolder").transform;
+            Build.Sprite(c.phMouth.gameObject, name + "Mouth", 0.3f, 0.1f);
             c.phBlanket = Build.Holder(name + "BlanketSpot", go.transform, 0, 0, w, h / 2, "BlanketPlaceHolder").transform;
             c.phBlanket.GetComponent<Collider2D>().enabled = false;
             go.AddComponent<CharacterClothing>().phUniform = c.phUniform;

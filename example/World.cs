@@ -126,6 +126,7 @@ namespace Zalmera.Example
             GameObject room = Room("Bathroom", 0, 40);
             SceneButton("BathroomToInside", room.transform, 16, 4, Scene.Inside);
             Toilets(room.transform);
+            Mattresses(room.transform);
         }
 
         void Inside()
@@ -138,6 +139,7 @@ namespace Zalmera.Example
             Build.Box(Build.Obj("DoorToYardNavigator", door.transform, 0, 0, "Navigator", Build.Interact), 1.5f, 3, true);
             PickAndDrop(r);
             Bedroom(r);
+            Kitchen(r);
         }
 
         /// <summary>Job 3: surfaces, drop spots and props of the inside room.</summary>

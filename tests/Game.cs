@@ -44,6 +44,22 @@ namespace Zalmera.Tests
 
         public static GameObject Find(string name) { return World.Find(name); }
 
+        /// <summary>
+        /// Presses on the object and drags it so that its pivot comes to the point, allowing for the
+        /// finger lift of a prop, holds it there, then releases.
+        /// </summary>
+        public static void Carry(string name, Vector3 to, float hold = 0.1f)
+        {
+            PickController pc = Find(name).GetComponent<PickController>();
+            Vector3 from = pc.transform.position;
+            Player.Down(from.x, from.y);
+            Player.Move(to.x, to.y / 0.99f - (pc.isCharacter ? 0 : pc.pickupOffset));
+            Player.Wait(hold);
+            Player.Up();
+        }
+
+        public static Vector3 At(string name) { return Find(name).transform.position; }
+
         public static float CameraX { get { return Camera.main.transform.position.x; } }
 
         public void Dispose()

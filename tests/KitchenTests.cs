@@ -1,0 +1,207 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Zalmera.Example;
+
+namespace Zalmera.Tests
+{
+    public class KitchenTests
+    {
+        static Game Kitchen()
+        {
+            Game g = new Game();
+            Player.Tap(-20, -1);
+            Player.Drag(84, 1, 70, 1);
+            Player.Wait(1);
+            g.Sounds();
+            return g;
+        }
+
+        static string Sprite(string name) { return Game.Find(name).GetComponent<SpriteRenderer>().sprite.name; }
+
+        [Fact]
+        public void MilkPouredIntoAGlassIsDrunkAtAMouth()
+        {
+            using (Game g = Kitchen())
+            {
+                Game.Carry("MilkBottle", Game.At("Glass1Holder"));
+                Assert.Equal(LiquidType.Milk, Game.Find("Glass1").GetComponent<Glass>().Type);
+                Assert.Contains("Kitchen - Pour Drink", g.Sounds());
+                Assert.Equal("Glass1", Sprite("Glass1Sprite"));
+                Player.Wait(0.5f);
+                Assert.Equal("Glass1Milk", Sprite("Glass1Sprite"));
+
+                Game.Carry("Glass1", Game.At("KidMouth"), 0.6f);
+                Assert.Contains("Drinking from Container", g.Sounds());
+                Assert.Equal(LiquidType.None, Game.Find("Glass1").GetComponent<Glass>().Type);
+                Assert.Equal("Glass1", Sprite("Glass1Sprite"));
+            }
+        }
+
+        [Fact]
+        public void AMilkBottlePoursThreeTimesThenRefillsThirtySecondsAfterTheLast()
+        {
+            using (Game g = Kitchen())
+            {
+                Bottle milk = Game.Find("MilkBottle").GetComponent<Bottle>();
+                Game.Carry("MilkBottle", Game.At("Glass1Holder"));
+                Game.Carry("MilkBottle", Game.At("Glass1Holder"));
+                Assert.Single(g.Sounds(), s => s == "Kitchen - Pour Drink");
+
+                Game.Carry("MilkBottle", Game.At("Glass2Holder"));
+                Game.Find("Glass1").GetComponent<Glass>().ClearGlass();
+                Player.Wait(10);
+                Game.Carry("MilkBottle", Game.At("Glass1Holder"));
+                Assert.Equal(LiquidType.None, milk.Type);
+                Assert.Equal("MilkBottleEmpty", milk.sr.sprite.name);
+
+                Player.Wait(29);
+                Assert.Equal(LiquidType.None, milk.Type);
+                Player.Wait(1.5f);
+                Assert.Equal(LiquidType.Milk, milk.Type);
+                Assert.Equal("MilkBottleFull", milk.sr.sprite.name);
+            }
+        }
+
+        [Fact]
+        public void TapsToggleOnReleaseOneAtATimeAndFillAGlassWithWater()
+        {
+            using (Game g = Kitchen())
+            {
+                SinkTap hot = Game.Find("TapHot").GetComponent<SinkTap>(), cold = Game.Find("TapCold").GetComponent<SinkTap>();
+                Player.Tap(96.6f, 0.9f);
+                Assert.True(hot.IsOn);
+                Assert.Contains("Water Running", g.Sounds());
+                Player.Step(5);
+                Assert.Equal(1f, hot.srWater.transform.localScale.y, 3);
+
+                Player.Tap(98.4f, 0.9f);
+                Assert.False(cold.IsOn);
+                Player.Tap(96.6f, 0.9f);
+                Assert.False(hot.IsOn);
+                Assert.False(hot.srWater.gameObject.activeSelf);
+
+                Player.Tap(98.4f, 0.9f);
+                Player.Tap(96.6f, 0.9f);
+                Assert.False(hot.IsOn);
+                Game.Carry("Glass1", Game.At("SinkHolder"));
+                Assert.Equal(LiquidType.Water, Game.Find("Glass1").GetComponent<Glass>().Type);
+            }
+        }
+
+        [Fact]
+        public void CerealLevelsFollowTheBoxAndTheSpoonTakesTheBowlsCereal()
+        {
+            using (Game g = Kitchen())
+            {
+                Bowl bowl = Game.Find("Bowl1").GetComponent<Bowl>();
+                Game.Carry("CircleFlakesBox", Game.At("Bowl1Holder"));
+                Assert.Equal(1, bowl.CounterState);
+                Assert.Equal("CircleFlakesLevel0", bowl.srCereals.sprite.name);
+                Assert.Contains("Kitchen - Pour Cereal", g.Sounds());
+                Game.Carry("CornFlakesBox", Game.At("Bowl1Holder"));
+                Assert.Equal(2, bowl.CounterState);
+                Assert.Equal("CornFlakesLevel1", bowl.srCereals.sprite.name);
+
+                Spoon spoon = Game.Find("Spoon").GetComponent<Spoon>();
+                Vector3 rim = Game.At("Bowl1Holder"), mouth = Game.At("KidMouth");
+                Player.Down(96.9f, -2.85f);
+                Player.Move(rim.x, rim.y / 0.99f - 1);
+                Assert.False(spoon.IsEmpty);
+                Assert.Equal("SpoonCornFlakes", spoon.srCereals.sprite.name);
+                Assert.Equal(1, bowl.CounterState);
+
+                Player.Move(mouth.x, mouth.y / 0.99f - 1);
+                Assert.True(spoon.IsEmpty);
+                Player.Up();
+                Game.Carry("Bowl1", Game.At("Bin"));
+                Player.Wait(0.4f);
+                Assert.True(bowl.IsEmpty);
+            }
+        }
+
+        [Fact]
+        public void FoodIsBittenEveryThreeQuartersOfASecondAndGoneOnRelease()
+        {
+            using (Game g = Kitchen())
+            {
+                EdibleFood apple = Game.Find("Apple").GetComponent<EdibleFood>();
+                Vector3 mouth = Game.At("KidMouth");
+                Player.Down(92.2f, -2.75f);
+                Player.Move(mouth.x, mouth.y / 0.99f - 1);
+                g.Sounds();
+                Player.Wait(0.7f);
+                Assert.Equal("Apple0", apple.sr.sprite.name);
+                Player.Wait(0.1f);
+                Assert.Equal("Apple1", apple.sr.sprite.name);
+                Assert.Equal(new[] { "Crunch 1" }, g.Sounds());
+                Player.Wait(1.5f);
+                Assert.False(apple.sr.gameObject.activeSelf);
+                Assert.NotNull(Game.Find("Apple"));
+                Player.Up();
+                Assert.Null(Game.Find("Apple"));
+            }
+        }
+
+        [Fact]
+        public void APlateThrownInTheBinComesBackIntoTheCloset()
+        {
+            using (Game g = Kitchen())
+            {
+                Transform plate = Game.Find("Plate1").transform;
+                Game.Carry("Plate1", Game.At("Bin"));
+                Assert.Contains("Bathroom Bin Open", g.Sounds());
+                Player.Wait(0.5f);
+
+                Assert.Equal("PlatePivot0", plate.parent.name);
+                Assert.Equal(1f, plate.GetComponent<SpriteRenderer>().color.a);
+                Assert.Equal(Vector3.one, plate.localScale);
+                Assert.Contains("Bathroom Bin Close", g.Sounds());
+
+                Player.Down(93.5f, 2.1f);
+                Player.Move(95, 2.1f);
+                Player.Up();
+                Assert.Null(plate.parent);
+                Assert.Equal(95f, plate.position.x, 1);
+            }
+        }
+
+        [Fact]
+        public void ThrowawaysAreDestroyedAndTheContainerMakesThemAgain()
+        {
+            using (Game g = Kitchen())
+            {
+                Game.Carry("BananaPeel", Game.At("Bin"));
+                Player.Wait(0.5f);
+                Assert.Null(Game.Find("BananaPeel"));
+
+                Player.Wait(25);
+                GameObject again = Game.Find("BananaPeel(Clone)");
+                Assert.Equal(new Vector3(89.6f, -2.85f, 0), again.transform.position);
+                Assert.Equal("Trash", again.transform.parent.name);
+                Assert.Equal(1f, again.GetComponent<SpriteRenderer>().color.a);
+            }
+        }
+
+        [Fact]
+        public void TheFridgeOpensWithItsHeartAndClosesALittleLater()
+        {
+            using (Game g = Kitchen())
+            {
+                HeartType shown = HeartType.Summer;
+                EventsManager.Instance.OnShowHeart += t => shown = t;
+                Player.Tap(96.5f, 3.6f);
+                Assert.True(Game.Find("FridgeInside").activeSelf);
+                Assert.Equal(HeartType.Fridge, shown);
+                Assert.Equal("open", Game.Find("FridgeDoor").GetComponent<Animator>().state);
+                Assert.Contains("Fridge Open", g.Sounds());
+
+                Player.Tap(96.5f, 3.6f);
+                Assert.True(Game.Find("FridgeInside").activeSelf);
+                Player.Step(3);
+                Assert.False(Game.Find("FridgeInside").activeSelf);
+                Assert.False(Game.Find("KitchenFridgeShelf").GetComponent<Collider2D>().enabled);
+            }
+        }
+    }
+}
