@@ -234,42 +234,78 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             List<Collider2D> all = Colliders(~0);
-            HashSet<(Collider2D, Collider2D)> reported = new HashSet<(Collider2D, Collider2D)>();
-            foreach (GameObject o in PlayerLoop.objects.ToArray())
+            Dictionary<GameObject, List<Collider2D>> bodies = new Dictionary<GameObject, List<Collider2D>>();
+            foreach (Collider2D c in all)
             {
-                if (!o.InScene || !o.activeInHierarchy) continue;
-                Rigidbody2D body = o.GetComponent<Rigidbody2D>();
-                if (body == null) continue;
-                List<Collider2D> own = all.FindAll(c => c.gameObject == o);
-                if (!body.isKinematic) Fall(body, own.FindAll(c => !c.isTrigger), all, dt);
+                if (c.gameObject.GetComponent<Rigidbody2D>() == null) continue;
+                if (!bodies.ContainsKey(c.gameObject)) bodies[c.gameObject] = new List<Collider2D>();
+                bodies[c.gameObject].Add(c);
+            }
+            Bounds[] bounds = new Bounds[all.Count];
+            for (int i = 0; i < all.Count; i++) bounds[i] = all[i].bounds;
+            foreach (KeyValuePair<GameObject, List<Collider2D>> body in bodies)
+            {
+                Rigidbody2D rb = body.Key.GetComponent<Rigidbody2D>();
+                if (!rb.isKinematic && Fall(rb, body.Value.FindAll(c => !c.isTrigger), all, bounds, dt))
+                    foreach (Collider2D c in body.Value) bounds[all.IndexOf(c)] = c.bounds;
             }
 
-            Dictionary<Collider2D, Bounds> bounds = new Dictionary<Collider2D, Bounds>();
-            foreach (Collider2D c in all) bounds[c] = c.bounds;
-            foreach (Collider2D a in all)
+            // Pairs are found by sweeping the colliders sorted by their left edge.
+            int[] order = new int[all.Count];
+            for (int i = 0; i < order.Length; i++) order[i] = i;
+            Array.Sort(order, (i, j) => bounds[i].min.x.CompareTo(bounds[j].min.x));
+            HashSet<(Collider2D, Collider2D)> reported = new HashSet<(Collider2D, Collider2D)>();
+            Dictionary<Collider2D, Rigidbody2D> bodyOf = new Dictionary<Collider2D, Rigidbody2D>();
+            foreach (Collider2D c in all) bodyOf[c] = BodyOf(c.transform);
+            for (int i = 0; i < order.Length; i++)
             {
-                GameObject o = a.gameObject;
-                if (o.GetComponent<Rigidbody2D>() == null) continue;
-                foreach (Collider2D b in all)
+                Collider2D a = all[order[i]];
+                Bounds ba = bounds[order[i]];
+                for (int j = i + 1; j < order.Length && bounds[order[j]].min.x <= ba.max.x; j++)
                 {
-                    if (b.gameObject == o || !(a.isTrigger || b.isTrigger) || ignored.Contains((a, b))) continue;
-                    if (reported.Contains((b, a)) || !Overlap(bounds[a], bounds[b]) || !a.Usable || !b.Usable) continue;
-                    reported.Add((a, b));
-                    Send(o, "OnTriggerStay2D", b);
-                    Send(b.gameObject, "OnTriggerStay2D", a);
+                    Collider2D b = all[order[j]];
+                    if (!(a.isTrigger || b.isTrigger) || !Overlap(ba, bounds[order[j]])) continue;
+                    // Colliders of one body (its own and its children's) never meet, as in Unity.
+                    if (a.gameObject == b.gameObject || (bodyOf[a] != null && ReferenceEquals(bodyOf[a], bodyOf[b]))) continue;
+                    if (bodies.ContainsKey(a.gameObject)) Report(a, b, reported);
+                    if (bodies.ContainsKey(b.gameObject)) Report(b, a, reported);
                 }
             }
         }
 
-        static void Fall(Rigidbody2D body, List<Collider2D> own, List<Collider2D> all, float dt)
+        static Rigidbody2D BodyOf(Transform t)
         {
-            if (own.Count == 0) return;
+            for (; t != null; t = t.parent)
+            {
+                Rigidbody2D rb = t.gameObject.GetComponent<Rigidbody2D>();
+                if (rb != null) return rb;
+            }
+            return null;
+        }
+
+        static void Report(Collider2D a, Collider2D b, HashSet<(Collider2D, Collider2D)> reported)
+        {
+            if (ignored.Contains((a, b)) || reported.Contains((b, a)) || !a.Usable || !b.Usable) return;
+            reported.Add((a, b));
+            Send(a.gameObject, "OnTriggerStay2D", b);
+            Send(b.gameObject, "OnTriggerStay2D", a);
+        }
+
+        /// <summary>Returns whether the body moved.</summary>
+        static bool Fall(Rigidbody2D body, List<Collider2D> own, List<Collider2D> all, Bounds[] bounds, float dt)
+        {
+            if (own.Count == 0) return false;
             Bounds b = own[0].bounds;
             foreach (Collider2D c in own) b = Union(b, c.bounds);
             float bottom = b.min.y, x = b.center.x;
 
-            List<Collider2D> solids = all.FindAll(s => !s.isTrigger && s.gameObject != body.gameObject && s.Usable
-                && s.bounds.min.x <= b.max.x && s.bounds.max.x >= b.min.x && !own.Exists(c => ignored.Contains((c, s))));
+            List<Collider2D> solids = new List<Collider2D>();
+            for (int i = 0; i < all.Count; i++)
+            {
+                Collider2D s = all[i];
+                if (!s.isTrigger && s.gameObject != body.gameObject && bounds[i].min.x <= b.max.x && bounds[i].max.x >= b.min.x
+                    && s.Usable && !own.Exists(c => ignored.Contains((c, s)))) solids.Add(s);
+            }
 
             Collider2D landed = null;
             float top = float.NegativeInfinity;
@@ -286,7 +322,7 @@ namespace UnityEngine
             if (landed == null && resting)
             {
                 body.velocity = Vector2.zero;
-                return;
+                return false;
             }
             if (landed == null)
             {
@@ -303,13 +339,14 @@ namespace UnityEngine
             {
                 body.velocity = v;
                 tr.position += new Vector3(v.x * dt, v.y * dt, 0);
-                return;
+                return true;
             }
 
             tr.position += new Vector3(v.x * dt, top - bottom, 0);
             body.velocity = Vector2.zero;
             Send(body.gameObject, "OnCollisionEnter2D", new Collision2D { collider = landed, relativeVelocity = -v });
             Send(landed.gameObject, "OnCollisionEnter2D", new Collision2D { collider = own[0], relativeVelocity = v });
+            return true;
         }
 
         static Bounds Union(Bounds a, Bounds b)

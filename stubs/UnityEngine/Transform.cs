@@ -98,6 +98,7 @@ namespace UnityEngine
 
         static Vector3 Rotate(Vector3 v, float degrees)
         {
+            if (degrees == 0) return v;
             double r = degrees * Math.PI / 180.0;
             float c = (float)Math.Cos(r), s = (float)Math.Sin(r);
             return new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
