@@ -203,5 +203,57 @@ namespace Zalmera.Tests
                 Assert.False(Game.Find("KitchenFridgeShelf").GetComponent<Collider2D>().enabled);
             }
         }
+    
+        static Game Laundry()
+        {
+            Game g = new Game();
+            Player.Tap(-20, -1);
+            Player.Tap(77, 4);
+            Player.Drag(17, 2, -2, 2);
+            Player.Wait(2);
+            g.Sounds();
+            return g;
+        }
+
+        [Fact]
+        public void AMattressSnapsToAFreeSlotNearbyElseIsStackedInTheCloset()
+        {
+            using (Game g = Laundry())
+            {
+                Transform bed = Game.Find("Bed1").transform;
+                Game.Carry("Bed1", new Vector3(31.5f, -3.4f, 0));
+                Assert.Equal("Slot1", bed.parent.name);
+                Assert.Equal(31f, bed.position.x, 2);
+                Assert.Contains("Bed Place on Floor", g.Sounds());
+
+                Game.Carry("Bed1", new Vector3(35.6f, -3.4f, 0));
+                Assert.Equal("ClosetPivot1", bed.parent.name);
+                Assert.True(bed.GetComponent<PickController>().Disabled);
+                Assert.Equal("Bed1Rolled", bed.GetComponent<SpriteRenderer>().sprite.name);
+
+                Player.Down(24, 1);
+                Assert.Null(bed.parent);
+                Player.Move(34, -4.4f);
+                Player.Up();
+                Assert.Equal("Slot2", bed.parent.name);
+                Assert.Equal("ClosetPivot0", Game.Find("Bed2").transform.parent.name);
+            }
+        }
+
+        [Fact]
+        public void TheToiletFlushesWhatIsThrownIn()
+        {
+            using (Game g = new Game())
+            {
+                Player.Tap(-20, -1);
+                Player.Tap(77, 4);
+                Game.Find("BananaPeel").transform.position = new Vector3(8, -2.85f, 0);
+                g.Sounds();
+                Game.Carry("BananaPeel", Game.At("WCBin"));
+                Assert.Contains("Bathroom - Toilet Flush", g.Sounds());
+                Player.Wait(0.5f);
+                Assert.Null(Game.Find("BananaPeel"));
+            }
+        }
     }
 }
