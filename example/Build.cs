@@ -12,8 +12,18 @@ namespace Zalmera.Example
         public const int Interact = 8, Freeze = 9, Pick = 10, Click = 11, Hearts = 12, UI = 13;
 
         readonly List<AudioClip> clips = new List<AudioClip>();
+        readonly List<AudioClip> music = new List<AudioClip>();
 
         public AudioClip[] Clips { get { return clips.ToArray(); } }
+        public AudioClip[] Music { get { return music.ToArray(); } }
+
+        /// <summary>A music clip, which the SoundManager looks up among its backgrounds.</summary>
+        public AudioClip Song(string name, float length)
+        {
+            AudioClip clip = new AudioClip(name, length);
+            music.Add(clip);
+            return clip;
+        }
 
         public static void Layers()
         {

@@ -34,7 +34,7 @@ namespace Zalmera.Example
             w.Yard();
             w.Aquarium();
             w.sound.audioEffs = w.build.Clips;
-            w.sound.audioBgs = new AudioClip[0];
+            w.sound.audioBgs = w.build.Music;
             w.sound.audioVoices = new AudioClip[0];
             w.root.SetActive(true);
             return w;
@@ -127,6 +127,7 @@ namespace Zalmera.Example
             SceneButton("BathroomToInside", room.transform, 16, 4, Scene.Inside);
             Toilets(room.transform);
             Mattresses(room.transform);
+            Machines(room.transform);
         }
 
         void Inside()
@@ -140,6 +141,7 @@ namespace Zalmera.Example
             PickAndDrop(r);
             Bedroom(r);
             Kitchen(r);
+            Switches(r);
         }
 
         /// <summary>Job 3: surfaces, drop spots and props of the inside room.</summary>
@@ -217,6 +219,7 @@ namespace Zalmera.Example
         {
             GameObject room = Room("Yard", 130, 190);
             SceneButton("YardToAquarium", room.transform, 146, 4, Scene.Aquarium);
+            TreeHouse(room.transform);
             GoToSceneButton("DoorToInside", room.transform, 132, -2, Scene.Inside);
 
             GameObject seasons = Build.Obj("Seasons", room.transform, 140, 2);
