@@ -9,9 +9,11 @@ namespace Zalmera.Example
         static GameObject Switch(string name, Transform parent, float x, float y, float width, float height, int order = 100)
         {
             GameObject go = Build.Obj(name, parent, x, y, "Untagged", Build.Pick);
-            Build.Sprite(go, name, width, height, order);
+            SpriteRenderer sr = Build.Sprite(go, name, width, height, order);
             Build.Box(go, width, height, true);
-            go.AddComponent<PickController>().disableMove = true;
+            PickController pc = go.AddComponent<PickController>();
+            pc.disableMove = true;
+            pc.MainSprite = sr;
             return go;
         }
 
@@ -128,6 +130,7 @@ namespace Zalmera.Example
         void Machines(Transform r)
         {
             GameObject fan = Switch("Fan", r, 12, 2.5f, 1.2f, 1.2f);
+            fan.GetComponent<PickController>().MainSprite = Child(fan, "FanBlades", 0, 0, 1, 1, 101);
             Fan f = fan.AddComponent<Fan>();
             f.clips = new[] { build.Clip("Fan Start", 3.83f), build.Clip("Fan Loop", 2), build.Clip("Fan Stop", 2) };
             f.ps = Build.Obj("FanWind", fan.transform, 0, -1).AddComponent<ParticleSystem>();
