@@ -6,7 +6,8 @@ namespace Zalmera.Example
     public partial class World
     {
         /// <summary>The holders a character may be dropped on; the toddler also takes the potty and a nanny's hands.</summary>
-        public const string CharacterTargets = "MatressPlaceHolder,HorsePlaceHolder,CarPlaceHolder,CarDirectionPlaceHolder,WCNannyPlaceHolder,Navigator";
+        public const string CharacterTargets = "MatressPlaceHolder,HorsePlaceHolder,CarPlaceHolder,CarDirectionPlaceHolder,WCNannyPlaceHolder,Navigator,"
+            + "DrumsPlaceHolder,KeyboardPlaceHolder,GuitarPlaceHolder,KidPlaceHolder";
         public const string ToddlerTargets = CharacterTargets + ",WCToddlerPlaceHolder,PottyToddlerPlaceHolder,LeftHandPlaceHolder,RightHandPlaceHolder";
 
         static CharacterPositions Pose(string body, float width, float height, float dy)
@@ -51,6 +52,8 @@ namespace Zalmera.Example
             c.phHat = Build.Holder(name + "HatSpot", go.transform, 0, p.hatPos.y, 0.6f, 0.4f, "HatPlaceHolder", true, true).transform;
             c.phLeftHand = Build.Holder(name + "LeftHand", go.transform, -w / 2, 0, 0.4f, 0.4f, "LeftHandPlaceHolder").transform;
             c.phRightHand = Build.Holder(name + "RightHand", go.transform, w / 2, 0, 0.4f, 0.4f, "RightHandPlaceHolder").transform;
+            c.phLeftHand.GetComponent<PlaceHolder>().pivot.localPosition = new Vector3(-0.3f, 0, 0);
+            c.phRightHand.GetComponent<PlaceHolder>().pivot.localPosition = new Vector3(0.3f, 0, 0);
             c.phMouth = Build.Holder(name + "Mouth", go.transform, 0, p.mouthPos.y, 0.3f, 0.3f, "MouthPlaceHolder").transform;
             Build.Sprite(c.phMouth.gameObject, name + "Mouth", 0.3f, 0.1f);
             c.phBlanket = Build.Holder(name + "BlanketSpot", go.transform, 0, 0, w, h / 2, "BlanketPlaceHolder").transform;

@@ -142,6 +142,7 @@ namespace Zalmera.Example
             Bedroom(r);
             Kitchen(r);
             Switches(r);
+            Train(r);
         }
 
         /// <summary>Job 3: surfaces, drop spots and props of the inside room.</summary>
@@ -220,6 +221,7 @@ namespace Zalmera.Example
             GameObject room = Room("Yard", 130, 190);
             SceneButton("YardToAquarium", room.transform, 146, 4, Scene.Aquarium);
             TreeHouse(room.transform);
+            Band(room.transform);
             GoToSceneButton("DoorToInside", room.transform, 132, -2, Scene.Inside);
 
             GameObject seasons = Build.Obj("Seasons", room.transform, 140, 2);

@@ -23,7 +23,7 @@ namespace Zalmera
 
         void HandleWasAttached(Transform obj)
         {
-            if (obj.GetComponent<Character>() != null)
+            if (obj.GetComponent<Character>() != null && microfonRef.transform.parent == phMicrofon.transform)
             {
                 microfonRef.VolumeSound(1);
             }

@@ -24,6 +24,7 @@ namespace Zalmera.Tests
             UnityEngine.Random.InitState(1);
             world = World.Create();
             Player.Step();
+            log.Clear();
         }
 
         /// <summary>The same save folder, a new start of the game.</summary>

@@ -39,7 +39,7 @@ namespace UnityEngine
         {
             playing = true;
             startTime = Time.time + delay;
-            Debug.Log("sound: " + (clip == null ? "" : clip.name) + (mute ? " (muted)" : ""));
+            Debug.Log("sound: " + (clip == null ? "" : clip.name) + (mute ? " (muted)" : volume == 0 ? " (volume 0)" : ""));
         }
 
         public void Stop() { playing = false; }
