@@ -53,14 +53,17 @@ namespace Zalmera.Example
             Build.Box(track, 19.5f, 0.6f, true);
             Build.Obj("TrackPivot", track.transform, 0, 0, "Pivot");
 
-            TrainLever lever = Switch("TrainLever", r, 60, 1.4f, 0.4f, 0.8f).AddComponent<TrainLever>();
+            TrainLever lever = Switch("TrainLever", r, 61.5f, 1.4f, 0.4f, 0.8f).AddComponent<TrainLever>();
             lever.srLever = Child(lever.gameObject, "LeverHandle", 0, 0.2f, 0.1f, 0.5f, 101);
             TrainBarrier[] barriers = { Barrier("Barrier0", r, 64), Barrier("Barrier1", r, 77) };
             BlinkTunnelLight[] lights = { Light("Light0", r, 64.4f), Light("Light1", r, 77.4f) };
 
             Wagon loco = Car("Locomotive", tunnel, 72, Wagon.Type.Locomotive, lever, lights, barriers);
-            Wagon first = Car("Wagon1", tunnel, 73.6f, Wagon.Type.Wagon, lever, lights, barriers);
-            Car("Wagon2", tunnel, 66, Wagon.Type.Wagon, lever, lights, barriers);
+            Wagon first = Car("Wagon1", tunnel, 73.55f, Wagon.Type.Wagon, lever, lights, barriers);
+            Wagon loose = Car("Wagon2", tunnel, 75, Wagon.Type.Wagon, lever, lights, barriers);
+            loose.transform.SetParent(r);
+            loose.transform.position = new Vector3(75, -3.1f, 0);
+            loose.isOnRailway = false;
             loco.connections[1] = first.transform;
             first.connections[0] = loco.transform;
             lever.locomotive = loco;
@@ -84,7 +87,7 @@ namespace Zalmera.Example
             w.OffsetOnX = 0.8f;
             w.pivots = new[] { Build.Obj(name + "Front", pc.transform, -0.75f, 0).transform, Build.Obj(name + "Rear", pc.transform, 0.75f, 0).transform };
             GameObject coupling = Build.Obj(name + "Coupling", pc.transform, 0, 0, "WagonPlaceHolder", Build.Interact);
-            coupling.transform.position = new Vector3(x, 1.2f, -0.5f);
+            coupling.transform.localPosition = new Vector3(0, 0, -0.5f);
             w.placeHolder = Build.Box(coupling, 1.5f, 0.8f, true);
             w.trainLever = lever;
             w.lights = lights;
