@@ -7,7 +7,8 @@ namespace Zalmera.Example
     {
         /// <summary>The holders a character may be dropped on; the toddler also takes the potty and a nanny's hands.</summary>
         public const string CharacterTargets = "MatressPlaceHolder,HorsePlaceHolder,CarPlaceHolder,CarDirectionPlaceHolder,WCNannyPlaceHolder,Navigator,"
-            + "DrumsPlaceHolder,KeyboardPlaceHolder,GuitarPlaceHolder,KidPlaceHolder";
+            + "DrumsPlaceHolder,KeyboardPlaceHolder,GuitarPlaceHolder,KidPlaceHolder,SwingPlaceHolder,SeesawPlaceHolder,DuckPlaceHolder,"
+            + "SliderPlaceHolder,RockingChairPlaceHolder";
         public const string ToddlerTargets = CharacterTargets + ",WCToddlerPlaceHolder,PottyToddlerPlaceHolder,LeftHandPlaceHolder,RightHandPlaceHolder";
 
         static CharacterPositions Pose(string body, float width, float height, float dy)

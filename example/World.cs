@@ -222,6 +222,7 @@ namespace Zalmera.Example
             SceneButton("YardToAquarium", room.transform, 146, 4, Scene.Aquarium);
             TreeHouse(room.transform);
             Band(room.transform);
+            YardToys(room.transform);
             GoToSceneButton("DoorToInside", room.transform, 132, -2, Scene.Inside);
 
             GameObject seasons = Build.Obj("Seasons", room.transform, 140, 2);
@@ -238,6 +239,7 @@ namespace Zalmera.Example
         {
             GameObject room = Room("Aquarium", 200, 230);
             SceneButton("AquariumToYard", room.transform, 208, 4, Scene.Yard);
+            HamsterCage(room.transform);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace UnityEngine
             errors.Clear();
             frameCount = 0;
             Time.time = 0;
-            Time.deltaTime = 0;
+            Time.deltaTime = 0.02f;
             Input.Reset();
             Physics2D.Reset();
         }
@@ -273,6 +273,7 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Before the first frame deltaTime holds Unity's default step of 0.02 s.</summary>
     public static class Time
     {
         public static float time { get; internal set; }
