@@ -99,7 +99,7 @@ namespace Zalmera.Example
             TunnelSlider ts = slide.gameObject.AddComponent<TunnelSlider>();
             ts.ph = Build.Holder("TunnelSlideTop", slide.transform, 0, 0.7f, 1, 0.8f, "SliderPlaceHolder");
 
-            GameObject bar = Build.Spot("SwingBar", r, 149.5f, 2.5f, 17, 1, "SwingPlaceHolder");
+            GameObject bar = Build.Spot("SwingBar", r, 149.5f, 0, 17, 1, "SwingPlaceHolder");
             bar.transform.GetChild(0).tag = "Pivot";
             PickController chair = Build.Prop("RockingChair", r, 155, -2.5f, 1.2f, 1, "SwingPlaceHolder");
             chair.gameObject.AddComponent<AttachObject>();
