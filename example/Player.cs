@@ -118,7 +118,7 @@ namespace Zalmera.Example
             {
                 go.activeInHierarchy ? "on" : "off",
                 go.transform.parent == null ? "-" : go.transform.parent.name,
-                string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", p.x, p.y),
+                go.layer == Build.UI ? "-" : string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", p.x, p.y),
                 sr == null || sr.sprite == null ? "-" : sr.sprite.name + (sr.enabled ? "" : " (hidden)"),
                 sr == null ? "-" : sr.color.ToString(),
                 anim == null ? "-" : anim.state,

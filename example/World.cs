@@ -33,6 +33,7 @@ namespace Zalmera.Example
             w.Inside();
             w.Yard();
             w.Aquarium();
+            w.Hearts();
             w.sound.audioEffs = w.build.Clips;
             w.sound.audioBgs = w.build.Music;
             w.sound.audioVoices = new AudioClip[0];
@@ -175,13 +176,16 @@ namespace Zalmera.Example
                 new Collider2D[] { window.GetComponent<Collider2D>(), vaseSpot.GetComponent<Collider2D>() };
 
             PickController teddy = Build.Prop("Teddy", r, 78, -2.3f, 1, 1.4f, "ShelfPlaceHolder,ChairPlaceHolder");
+            teddy.gameObject.AddComponent<SaveObject>().ID = 2;
             teddy.gameObject.AddComponent<TeddyBear>().ignoreCollider = table.GetComponent<Collider2D>();
             teddy.gameObject.AddComponent<IgnoreColliders>().ignoreColliders = new[] { fridge.GetComponent<Collider2D>() };
             PickController hat = Build.Prop("Hat", r, 79.5f, -3, 1, 0.6f, "ShelfPlaceHolder");
             hat.transform.eulerAngles = new Vector3(0, 0, 20);
             hat.gameObject.AddComponent<Hat>();
             Build.Prop("Painting", r, 81, -3, 1.6f, 1.2f, "PaintingsPlaceHolder").gameObject.AddComponent<Paintings>();
-            Build.Prop("Ball", r, 83, -3, 0.8f, 0.8f, "NoPlaceHolder,ShelfPlaceHolder,ChairPlaceHolder").gameObject.AddComponent<MovableItem>();
+            PickController ball = Build.Prop("Ball", r, 83, -3, 0.8f, 0.8f, "NoPlaceHolder,ShelfPlaceHolder,ChairPlaceHolder");
+            ball.gameObject.AddComponent<MovableItem>();
+            ball.gameObject.AddComponent<SaveObject>().ID = 3;
             Build.Prop("Vase", r, 87, -2.5f, 0.6f, 1, "VasePlaceHolder").gameObject.AddComponent<AttachObject>();
             Build.Prop("CookieLid", r, 84.5f, -3, 1, 0.3f, "CookieBoxPlaceHolder");
 

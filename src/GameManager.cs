@@ -36,6 +36,34 @@ namespace Zalmera
             Instance = this;
         }
 
+        void Start()
+        {
+            EventsManager.Instance.OnClickGiftBox += HandleClickGiftBox;
+        }
+
+        void OnDestroy()
+        {
+            EventsManager.Instance.OnClickGiftBox -= HandleClickGiftBox;
+        }
+
+        /// <summary>
+        /// The gift empties a full bar. UIHeartBar checks HeartsBarIsFull on the same event, so the
+        /// count starts again from zero only after every listener has run.
+        /// </summary>
+        void HandleClickGiftBox()
+        {
+            if (HeartsBarIsFull)
+            {
+                Invoke("ResetHearts", 0);
+            }
+        }
+
+        void ResetHearts()
+        {
+            HeartsCollected = 0;
+            SaveManager.Instance.SaveGame();
+        }
+
         public void SetFirstLaunch()
         {
             FirstLaunchDone = true;

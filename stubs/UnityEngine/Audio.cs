@@ -21,7 +21,18 @@ namespace UnityEngine
         float startTime;
         bool playing;
 
-        public AudioClip clip { get; set; }
+        AudioClip current;
+
+        /// <summary>A new clip stops what was playing, as in Unity.</summary>
+        public AudioClip clip
+        {
+            get { return current; }
+            set
+            {
+                if (value != current) playing = false;
+                current = value;
+            }
+        }
         public bool loop { get; set; }
         public bool mute { get; set; }
         public float volume { get; set; } = 1;
@@ -35,11 +46,13 @@ namespace UnityEngine
 
         public void Play() { PlayDelayed(0); }
 
+        /// <summary>A clip with no length (the game's "not found" placeholder) makes no sound.</summary>
         public void PlayDelayed(float delay)
         {
             playing = true;
             startTime = Time.time + delay;
-            Debug.Log("sound: " + (clip == null ? "" : clip.name) + (mute ? " (muted)" : volume == 0 ? " (volume 0)" : ""));
+            if (clip != null && clip.length > 0)
+                Debug.Log("sound: " + clip.name + (mute ? " (muted)" : volume == 0 ? " (volume 0)" : ""));
         }
 
         public void Stop() { playing = false; }
