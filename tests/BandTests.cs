@@ -7,23 +7,13 @@ namespace Zalmera.Tests
 {
     public class BandTests
     {
-        static Game Stage()
-        {
-            Game g = new Game();
-            g.world.screen.GoToScene(Scene.Yard);
-            g.world.screen.ScreenScroll(new Vector3(Game.CameraX - 171.5f, 0, 0));
-            Player.Step();
-            g.Sounds();
-            return g;
-        }
-
         /// <summary>The volume of the looping part, as SoundManager named its controller.</summary>
         static float Volume(string part) { return Game.Find("eff_Band - " + part).GetComponent<AudioSource>().volume; }
 
         [Fact]
         public void ACharacterOnTheDrumKitMakesItHeardUntilTakenAway()
         {
-            using (Game g = Stage())
+            using (Game g = Game.Room(Scene.Yard, 171.5f))
             {
                 HeartType shown = HeartType.Summer;
                 EventsManager.Instance.OnShowHeart += t => shown = t;
@@ -47,7 +37,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheGuitarIsHeardInAHandMovesFromLeftToRightAndLiesDownWhenFree()
         {
-            using (Game g = Stage())
+            using (Game g = Game.Room(Scene.Yard, 171.5f))
             {
                 Transform guitar = Game.Find("Guitar").transform;
                 Game.Carry("Guitar", Game.At("MomLeftHand"));
@@ -71,7 +61,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheMicrophoneNeedsAFreeHandOrAKidAtItsStand()
         {
-            using (Game g = Stage())
+            using (Game g = Game.Room(Scene.Yard, 171.5f))
             {
                 Assert.Equal(0f, Volume("Microphone"));
                 Game.Carry("Girl", Game.At("MicKidSpot"));
@@ -96,7 +86,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheLEDsBlinkOnlyWithFourPlayersUnderTheBoard()
         {
-            using (Game g = Stage())
+            using (Game g = Game.Room(Scene.Yard, 171.5f))
             {
                 SpriteRenderer leds = Game.Find("LEDs").GetComponent<SpriteRenderer>();
                 Game.Carry("Uncle", Game.At("DrumsSeat"));

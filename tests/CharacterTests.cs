@@ -8,31 +8,12 @@ namespace Zalmera.Tests
     public class CharacterTests
     {
         /// <summary>The inside room, scrolled to the bedroom.</summary>
-        static Game Bedroom()
-        {
-            Game g = new Game();
-            Player.Tap(-20, -1);
-            Player.Drag(76, 1, 92, 1);
-            Player.Wait(2);
-            g.Sounds();
-            return g;
-        }
-
-        static Game Bathroom()
-        {
-            Game g = new Game();
-            Player.Tap(-20, -1);
-            Player.Tap(77, 4);
-            g.Sounds();
-            return g;
-        }
-
         static Character Person(string name) { return Game.Find(name).GetComponent<Character>(); }
 
         [Fact]
         public void ACharacterSleepsOnTheMattressStandsUpAndIsDressed()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Bedroom())
             {
                 Character dad = Person("Dad");
                 Player.Drag(73, -2, 60.5f, -2.5f);
@@ -68,7 +49,7 @@ namespace Zalmera.Tests
         [Fact]
         public void ASecondClothInTheSlotDropsTheFirstToTheFeetAndScalesByWearer()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Bedroom())
             {
                 Character dad = Person("Dad");
                 Vector3 at = dad.phUniform.position;
@@ -96,7 +77,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheToiletSitsAndShrinksMaleThenFartsUnlessPickedUp()
         {
-            using (Game g = Bathroom())
+            using (Game g = Game.Bathroom())
             {
                 Character grandpa = Person("Grandpa");
                 Player.Drag(15, -2, 6, -2.2f);
@@ -124,7 +105,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheClosedStallHidesTheToiletAndWhoSitsOnIt()
         {
-            using (Game g = Bathroom())
+            using (Game g = Game.Bathroom())
             {
                 Player.Drag(15, -2, 6, -2.2f);
                 Player.Tap(4, -1.5f);
@@ -146,7 +127,7 @@ namespace Zalmera.Tests
         [Fact]
         public void AToddlerLeansTowardANannysHandAndSitsInHerArmButNotInAToddlers()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Bedroom())
             {
                 Transform toddler = Game.Find("Toddler").transform;
                 Vector3 hand = Game.Find("NannyRightHand").transform.position;
@@ -175,7 +156,7 @@ namespace Zalmera.Tests
         [Fact]
         public void SeatsSitAndTheCarIsPushedFromAbove()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Bedroom())
             {
                 Character toddler = Person("Toddler");
                 Player.Drag(66, -2.7f, 63.5f, -2);
@@ -207,9 +188,8 @@ namespace Zalmera.Tests
         [Fact]
         public void ACharacterHeldOverANavigatorForASecondChangesRoom()
         {
-            using (Game g = new Game())
+            using (Game g = Game.Inside())
             {
-                Player.Tap(-20, -1);
                 Game.Find("Dad").transform.position = new Vector3(88, -2, 0);
                 Player.Down(88, -2);
                 Player.Move(91.5f, 0.5f);
@@ -224,7 +204,7 @@ namespace Zalmera.Tests
         [Fact]
         public void PickingASleeperTakesTheBlanketOffAndTheBobMaskShowsItsHeart()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Bedroom())
             {
                 Player.Drag(66, -2.7f, 60.5f, -2.5f);
                 Player.Wait(0.2f);

@@ -27,6 +27,46 @@ namespace Zalmera.Tests
             log.Clear();
         }
 
+        /// <summary>Play pressed on the title: the inside room at its start.</summary>
+        public static Game Inside()
+        {
+            Game g = new Game();
+            Player.Tap(-20, -1);
+            g.Sounds();
+            return g;
+        }
+
+        /// <summary>The inside room scrolled by dragging the ground, to the bedroom or the kitchen side.</summary>
+        public static Game Inside(float dragFromX, float dragToX, float glide)
+        {
+            Game g = Inside();
+            Player.Drag(dragFromX, 1, dragToX, 1);
+            Player.Wait(glide);
+            g.Sounds();
+            return g;
+        }
+
+        public static Game Bedroom() { return Inside(76, 92, 2); }
+
+        public static Game Bathroom()
+        {
+            Game g = Inside();
+            Player.Tap(77, 4);
+            g.Sounds();
+            return g;
+        }
+
+        /// <summary>A room entered through ScreenManager, with the camera put at x.</summary>
+        public static Game Room(Scene scene, float cameraX)
+        {
+            Game g = new Game();
+            g.world.screen.GoToScene(scene);
+            g.world.screen.ScreenScroll(new Vector3(CameraX - cameraX, 0, 0));
+            Player.Step();
+            g.Sounds();
+            return g;
+        }
+
         /// <summary>The same save folder, a new start of the game.</summary>
         public World Restart()
         {

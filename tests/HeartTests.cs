@@ -7,20 +7,12 @@ namespace Zalmera.Tests
 {
     public class HeartTests
     {
-        static Game Inside()
-        {
-            Game g = new Game();
-            Player.Tap(-20, -1);
-            g.Sounds();
-            return g;
-        }
-
         static bool Shown(string heart) { return Game.Find(heart + "Sprite").GetComponent<SpriteRenderer>().enabled; }
 
         [Fact]
         public void ACollectedHeartFliesIntoTheBarAndIsSaved()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 Player.Tap(83, 4.3f);
                 Player.Wait(3.2f);
@@ -51,7 +43,7 @@ namespace Zalmera.Tests
         [Fact]
         public void AHeartShowsAgainOnlyFiveMinutesAfterItWasCollected()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 EventsManager.Instance.TriggerShowHeart(HeartType.Clock);
                 Player.Tap(84.5f, 4.3f);
@@ -71,7 +63,7 @@ namespace Zalmera.Tests
         [Fact]
         public void AFullBarCountsNoMoreUntilTheGiftEmptiesIt()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 g.world.game.HeartsCollected = 8;
                 foreach (GameObject slot in Game.Find("HeartsBar").GetComponent<UIHeartBar>().hearts.Take(8)) slot.SetActive(true);
@@ -98,7 +90,7 @@ namespace Zalmera.Tests
         [Fact]
         public void ARestartPutsSavedObjectsWhereTheyWereLeft()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 Player.Drag(83, -3, 84, -4.3f);
                 Vector3 ball = Game.At("Ball");

@@ -7,22 +7,12 @@ namespace Zalmera.Tests
 {
     public class KitchenTests
     {
-        static Game Kitchen()
-        {
-            Game g = new Game();
-            Player.Tap(-20, -1);
-            Player.Drag(84, 1, 70, 1);
-            Player.Wait(1);
-            g.Sounds();
-            return g;
-        }
-
         static string Sprite(string name) { return Game.Find(name).GetComponent<SpriteRenderer>().sprite.name; }
 
         [Fact]
         public void MilkPouredIntoAGlassIsDrunkAtAMouth()
         {
-            using (Game g = Kitchen())
+            using (Game g = Game.Inside(84, 70, 1))
             {
                 Game.Carry("MilkBottle", Game.At("Glass1Holder"));
                 Assert.Equal(LiquidType.Milk, Game.Find("Glass1").GetComponent<Glass>().Type);
@@ -41,7 +31,7 @@ namespace Zalmera.Tests
         [Fact]
         public void AMilkBottlePoursThreeTimesThenRefillsThirtySecondsAfterTheLast()
         {
-            using (Game g = Kitchen())
+            using (Game g = Game.Inside(84, 70, 1))
             {
                 Bottle milk = Game.Find("MilkBottle").GetComponent<Bottle>();
                 Game.Carry("MilkBottle", Game.At("Glass1Holder"));
@@ -66,7 +56,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TapsToggleOnReleaseOneAtATimeAndFillAGlassWithWater()
         {
-            using (Game g = Kitchen())
+            using (Game g = Game.Inside(84, 70, 1))
             {
                 SinkTap hot = Game.Find("TapHot").GetComponent<SinkTap>(), cold = Game.Find("TapCold").GetComponent<SinkTap>();
                 Player.Tap(96.6f, 0.9f);
@@ -92,7 +82,7 @@ namespace Zalmera.Tests
         [Fact]
         public void CerealLevelsFollowTheBoxAndTheSpoonTakesTheBowlsCereal()
         {
-            using (Game g = Kitchen())
+            using (Game g = Game.Inside(84, 70, 1))
             {
                 Bowl bowl = Game.Find("Bowl1").GetComponent<Bowl>();
                 Game.Carry("CircleFlakesBox", Game.At("Bowl1Holder"));
@@ -123,7 +113,7 @@ namespace Zalmera.Tests
         [Fact]
         public void FoodIsBittenEveryThreeQuartersOfASecondAndGoneOnRelease()
         {
-            using (Game g = Kitchen())
+            using (Game g = Game.Inside(84, 70, 1))
             {
                 EdibleFood apple = Game.Find("Apple").GetComponent<EdibleFood>();
                 Vector3 mouth = Game.At("KidMouth");
@@ -146,7 +136,7 @@ namespace Zalmera.Tests
         [Fact]
         public void APlateThrownInTheBinComesBackIntoTheCloset()
         {
-            using (Game g = Kitchen())
+            using (Game g = Game.Inside(84, 70, 1))
             {
                 Transform plate = Game.Find("Plate1").transform;
                 Game.Carry("Plate1", Game.At("Bin"));
@@ -169,7 +159,7 @@ namespace Zalmera.Tests
         [Fact]
         public void ThrowawaysAreDestroyedAndTheContainerMakesThemAgain()
         {
-            using (Game g = Kitchen())
+            using (Game g = Game.Inside(84, 70, 1))
             {
                 Game.Carry("BananaPeel", Game.At("Bin"));
                 Player.Wait(0.5f);
@@ -186,7 +176,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheFridgeOpensWithItsHeartAndClosesALittleLater()
         {
-            using (Game g = Kitchen())
+            using (Game g = Game.Inside(84, 70, 1))
             {
                 HeartType shown = HeartType.Summer;
                 EventsManager.Instance.OnShowHeart += t => shown = t;
@@ -204,21 +194,10 @@ namespace Zalmera.Tests
             }
         }
     
-        static Game Laundry()
-        {
-            Game g = new Game();
-            Player.Tap(-20, -1);
-            Player.Tap(77, 4);
-            Player.Drag(17, 2, -2, 2);
-            Player.Wait(2);
-            g.Sounds();
-            return g;
-        }
-
         [Fact]
         public void AMattressSnapsToAFreeSlotNearbyElseIsStackedInTheCloset()
         {
-            using (Game g = Laundry())
+            using (Game g = Game.Room(Scene.Bathroom, 29.4f))
             {
                 Transform bed = Game.Find("Bed1").transform;
                 Game.Carry("Bed1", new Vector3(31.5f, -3.4f, 0));
@@ -243,10 +222,8 @@ namespace Zalmera.Tests
         [Fact]
         public void TheToiletFlushesWhatIsThrownIn()
         {
-            using (Game g = new Game())
+            using (Game g = Game.Bathroom())
             {
-                Player.Tap(-20, -1);
-                Player.Tap(77, 4);
                 Game.Find("BananaPeel").transform.position = new Vector3(8, -2.85f, 0);
                 g.Sounds();
                 Game.Carry("BananaPeel", Game.At("WCBin"));

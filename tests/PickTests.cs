@@ -7,20 +7,12 @@ namespace Zalmera.Tests
 {
     public class PickTests
     {
-        static Game Inside()
-        {
-            Game g = new Game();
-            Player.Tap(-20, -1);
-            g.Sounds();
-            return g;
-        }
-
         static PickController Pick(string name) { return Game.Find(name).GetComponent<PickController>(); }
 
         [Fact]
         public void DraggingGroundScrollsTheRoomWithinItsLimitsAndGlidesOn()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 Player.Drag(84, 1, 80, 1);
                 Assert.Equal(88.07f, Game.CameraX, 2);
@@ -41,7 +33,7 @@ namespace Zalmera.Tests
         [Fact]
         public void APropHeldAtTheViewsEdgeScrollsTheRoom()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 Player.Down(83, -3);
                 Player.Move(84, -3);
@@ -58,7 +50,7 @@ namespace Zalmera.Tests
         [Fact]
         public void APropDroppedOnAHolderAttachesAtItsPivotAndIsDetachedWhenPicked()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 PickController ball = Pick("Ball");
                 PlaceHolder detached = null;
@@ -82,7 +74,7 @@ namespace Zalmera.Tests
         [Fact]
         public void APressTakesThePropWithTheHighestSortingOrder()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 PickController teddy = Pick("Teddy"), hat = Pick("Hat");
                 hat.transform.position = teddy.transform.position;
@@ -98,7 +90,7 @@ namespace Zalmera.Tests
         [Fact]
         public void AHolderInUseRefusesAnotherPropUnlessItTakesMany()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 Player.Drag(81, -3, 85.5f, 2.2f);
                 Assert.Equal("Wall", Game.Find("Painting").transform.parent.name);
@@ -117,7 +109,7 @@ namespace Zalmera.Tests
         [Fact]
         public void ReleasedOnTheFreezeFloorItStaysElseItFallsAndLandsOnce()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 Player.Drag(83, -3, 83.5f, -4.3f);
                 Vector3 kept = Game.Find("Ball").transform.position;
@@ -143,7 +135,7 @@ namespace Zalmera.Tests
         [Fact]
         public void OnlyTheTargetHoldersStayOnWhileAPropIsHeld()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 Collider2D wall = Game.Find("Wall").GetComponent<Collider2D>(), shelf = Game.Find("Shelf").GetComponent<Collider2D>();
                 Collider2D window = Game.Find("Window").GetComponent<Collider2D>(), vase = Game.Find("VaseSpot").GetComponent<Collider2D>();
@@ -163,7 +155,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheCookieBoxSpawnsUntilEmptyAndTheLidClosesIt()
         {
-            using (Game g = Inside())
+            using (Game g = Game.Inside())
             {
                 SpawnerPlaceHolder box = Game.Find("CookieBox").GetComponent<SpawnerPlaceHolder>();
                 for (int i = 0; i < 4; i++) Player.Tap(81, 0.5f);

@@ -7,31 +7,12 @@ namespace Zalmera.Tests
 {
     public class SwitchTests
     {
-        static Game Bedroom()
-        {
-            Game g = new Game();
-            Player.Tap(-20, -1);
-            Player.Drag(76, 1, 92, 1);
-            Player.Wait(2);
-            g.Sounds();
-            return g;
-        }
-
-        static Game Bathroom()
-        {
-            Game g = new Game();
-            Player.Tap(-20, -1);
-            Player.Tap(77, 4);
-            g.Sounds();
-            return g;
-        }
-
         static float Alpha(string name) { return Game.Find(name).GetComponent<SpriteRenderer>().color.a; }
 
         [Fact]
         public void TheChandelierSwitchesOnAndOffAndTheShadowFollows()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Bedroom())
             {
                 Player.Tap(62, 4.3f);
                 Player.Wait(0.5f);
@@ -55,7 +36,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheCurtainStepsItsFramesAndTheCDPlayerToggles()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Bedroom())
             {
                 SpriteRenderer curtain = Game.Find("Curtain").GetComponent<SpriteRenderer>();
                 Player.Tap(58.5f, 2.5f);
@@ -77,7 +58,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheFanAndDryerLoopOnlyWhenLeftOnLongEnough()
         {
-            using (Game g = Bathroom())
+            using (Game g = Game.Bathroom())
             {
                 ParticleSystem wind = Game.Find("FanWind").GetComponent<ParticleSystem>();
                 Player.Tap(12, 2.5f);
@@ -111,9 +92,8 @@ namespace Zalmera.Tests
         [Fact]
         public void TheClockWindsThenShowsItsHeartAndStopsOnTheNextTap()
         {
-            using (Game g = new Game())
+            using (Game g = Game.Inside())
             {
-                Player.Tap(-20, -1);
                 HeartType shown = HeartType.Summer;
                 EventsManager.Instance.OnShowHeart += t => shown = t;
                 Transform hand = Game.Find("MinuteHand").transform;
@@ -136,7 +116,7 @@ namespace Zalmera.Tests
         [Fact]
         public void DoorsShowTheirInsideAtOnceAndHideItAfterClosing()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Bedroom())
             {
                 GameObject cup = Game.Find("CupboardCup");
                 Assert.False(cup.activeSelf);
@@ -162,7 +142,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheWeatherWheelMovesTheWardrobeAndTheYardToTheNextSeason()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Bedroom())
             {
                 List<HeartType> hearts = new List<HeartType>();
                 EventsManager.Instance.OnShowHeart += hearts.Add;

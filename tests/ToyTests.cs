@@ -7,22 +7,12 @@ namespace Zalmera.Tests
 {
     public class ToyTests
     {
-        static Game Room(Scene scene, float cameraX)
-        {
-            Game g = new Game();
-            g.world.screen.GoToScene(scene);
-            g.world.screen.ScreenScroll(new Vector3(Game.CameraX - cameraX, 0, 0));
-            Player.Step();
-            g.Sounds();
-            return g;
-        }
-
         static string State(string name) { return Game.Find(name).GetComponent<Animator>().state; }
 
         [Fact]
         public void TheHamsterRunsInTheWheelWhichSpinsThenCoastsToAStop()
         {
-            using (Game g = Room(Scene.Aquarium, 215))
+            using (Game g = Game.Room(Scene.Aquarium, 215))
             {
                 Transform spokes = Game.Find("WheelSpokes").transform;
                 Game.Carry("Hamster", Game.At("WheelHolder"));
@@ -46,7 +36,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheHamstersStateFollowsTheHolderItIsHeldOver()
         {
-            using (Game g = Room(Scene.Aquarium, 215))
+            using (Game g = Game.Room(Scene.Aquarium, 215))
             {
                 Vector3 from = Game.At("Hamster");
                 Player.Down(from.x, from.y);
@@ -81,7 +71,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheHamsterBouncesOnTheTrampolineAndWalksTheGroundAfterLanding()
         {
-            using (Game g = Room(Scene.Aquarium, 215))
+            using (Game g = Game.Room(Scene.Aquarium, 215))
             {
                 Transform hamster = Game.Find("Hamster").transform;
                 Game.Carry("Hamster", Game.At("TrampolineHolder"));
@@ -104,7 +94,7 @@ namespace Zalmera.Tests
         [Fact]
         public void SlidesLetTheirRiderGoWhenTheirAnimationEnds()
         {
-            using (Game g = Room(Scene.Aquarium, 212))
+            using (Game g = Game.Room(Scene.Aquarium, 212))
             {
                 Transform hamster = Game.Find("Hamster").transform;
                 Game.Carry("Hamster", Game.At("TubeSliderTop"));
@@ -130,7 +120,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheYardTunnelSlideCarriesACharacterAndShowsItsHeart()
         {
-            using (Game g = Room(Scene.Yard, 146))
+            using (Game g = Game.Room(Scene.Yard, 146))
             {
                 HeartType shown = HeartType.Summer;
                 EventsManager.Instance.OnShowHeart += t => shown = t;
@@ -149,7 +139,7 @@ namespace Zalmera.Tests
         [Fact]
         public void ACharacterOnTheSeesawTipsItAndTwoRockIt()
         {
-            using (Game g = Room(Scene.Yard, 143))
+            using (Game g = Game.Room(Scene.Yard, 143))
             {
                 Transform seesaw = Game.Find("Seesaw").transform;
                 Game.Carry("Twin", Game.At("SeesawLeft"));
@@ -176,7 +166,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheSwingRidesARiderAndTheRockingChairHangsFromTheBar()
         {
-            using (Game g = Room(Scene.Yard, 143))
+            using (Game g = Game.Room(Scene.Yard, 143))
             {
                 Player.Tap(136, -1.5f);
                 Assert.Equal("start", State("SwingFrame"));
@@ -209,7 +199,7 @@ namespace Zalmera.Tests
         [Fact]
         public void BubblesNeedAColourAndTheRattleStopsAfterItsLastShake()
         {
-            using (Game g = Room(Scene.Yard, 156))
+            using (Game g = Game.Room(Scene.Yard, 156))
             {
                 EllipsoidParticleEmitter emitter = Game.Find("Bubbles").GetComponent<EllipsoidParticleEmitter>();
                 Player.Tap(156.5f, -2.5f);

@@ -6,21 +6,12 @@ namespace Zalmera.Tests
 {
     public class TrainTests
     {
-        static Game Bedroom()
-        {
-            Game g = new Game();
-            Player.Tap(-20, -1);
-            g.world.screen.ScreenScroll(new Vector3(Game.CameraX - 68, 0, 0));
-            g.Sounds();
-            return g;
-        }
-
         static Wagon Car(string name) { return Game.Find(name).GetComponent<Wagon>(); }
 
         [Fact]
         public void TheLeverDrivesTheCoupledTrainAroundAndStopsIt()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Room(Scene.Inside, 68))
             {
                 Transform loco = Game.Find("Locomotive").transform, wagon = Game.Find("Wagon1").transform;
                 Player.Tap(61.5f, 1.4f);
@@ -51,7 +42,7 @@ namespace Zalmera.Tests
         [Fact]
         public void CarsCoupleBehindAndTheLocomotiveTakesNoneInFront()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Room(Scene.Inside, 68))
             {
                 Wagon loco = Car("Locomotive"), first = Car("Wagon1"), loose = Car("Wagon2");
                 Game.Carry("Wagon2", new Vector3(72.9f, 1.2f, 0));
@@ -72,7 +63,7 @@ namespace Zalmera.Tests
         [Fact]
         public void TheLocomotiveStopsForACarInFront()
         {
-            using (Game g = Bedroom())
+            using (Game g = Game.Room(Scene.Inside, 68))
             {
                 Game.Carry("Wagon2", new Vector3(66, 1.2f, 0));
                 Assert.True(Car("Wagon2").isOnRailway);
