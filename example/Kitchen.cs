@@ -211,7 +211,7 @@ namespace Zalmera.Example
 
         void Mattresses(Transform r)
         {
-            Bin("WCBin", Find(r, "WCNanny"), 0, 0.3f, true).GetComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.6f);
+            Bin("WCBin", r.FindChild("WCNanny"), 0, 0.3f, true).GetComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.6f);
 
             GameObject closet = Build.Obj("MatressCloset", r, 24, 1, "ClosetMatress", Build.Interact);
             closet.transform.position = new Vector3(24, 1, -1);
@@ -251,13 +251,6 @@ namespace Zalmera.Example
             spot.pivot.localPosition = new Vector3(0, 0.3f, 0);
             m.sleepCollider = spot.GetComponent<Collider2D>();
             return m;
-        }
-
-        static Transform Find(Transform parent, string name)
-        {
-            foreach (Transform t in parent)
-                if (t.name == name) return t;
-            return null;
         }
     }
 }

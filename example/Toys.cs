@@ -73,7 +73,7 @@ namespace Zalmera.Example
         {
             GameObject frame = Build.Obj("SwingFrame", r, 136, 0);
             Build.Sprite(frame, "SwingFrame", 2, 4, 10);
-            Animator swingAnim = frame.AddComponent<Animator>();
+            frame.AddComponent<Animator>();
             GameObject swing = Switch("Swing", frame.transform, 0, -1.5f, 1, 0.3f, 30);
             swing.AddComponent<Swing>();
             Build.Holder("SwingSeat", swing.transform, 0, 0.3f, 1, 0.8f, "SwingPlaceHolder").pivot.localPosition = new Vector3(0, 0.6f, 0);
