@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Zalmera
 {
     /// <summary>
-    /// Keeps an object's place across restarts: it is recorded on release and put back at start.
+    /// Keeps an object's place across restarts: it is recorded on release, and again when a dropped
+    /// object lands, and put back at start.
     /// </summary>
     public class SaveObject : MonoBehaviour
     {
@@ -12,6 +13,12 @@ namespace Zalmera
         void Start()
         {
             SaveManager.Instance.Restore(this);
+            GetComponent<PickController>().OnHitGround += HandleHitGround;
+        }
+
+        void HandleHitGround(Collision2D coll)
+        {
+            SetCoordinates();
         }
 
         public void SetCoordinates()

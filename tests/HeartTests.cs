@@ -95,10 +95,13 @@ namespace Zalmera.Tests
                 Player.Drag(83, -3, 84, -4.3f);
                 Vector3 ball = Game.At("Ball");
                 Assert.NotEqual(83f, ball.x);
+                Player.Drag(78, -2.3f, 80.5f, -1.2f);
+                Player.Wait(1);
+                Vector3 teddy = Game.At("Teddy");
 
                 g.Restart();
                 Assert.Equal(ball, Game.At("Ball"));
-                Assert.Equal(new Vector3(78, -2.3f, 0), Game.At("Teddy"));
+                Assert.Equal(teddy, Game.At("Teddy"));
                 Assert.True(g.world.game.FirstLaunchDone);
             }
         }
