@@ -57,8 +57,7 @@ namespace UnityEngine
     public class EllipsoidParticleEmitter : Component
     {
         public bool emit { get; set; }
-        public int emitted { get; private set; }
 
-        public void Emit() { emitted++; }
+        public void Emit() { }
     }
 }

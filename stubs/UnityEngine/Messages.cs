@@ -36,12 +36,13 @@ namespace UnityEngine
             return true;
         }
 
-        internal static object Call(MonoBehaviour target, string name, bool required)
+        /// <summary>Calls a method by name, as Invoke and StartCoroutine(string) do; a missing one is logged.</summary>
+        internal static object Call(MonoBehaviour target, string name)
         {
             MethodInfo m = Find(target.GetType(), name, 0);
             if (m == null)
             {
-                if (required) Debug.Log("error: " + target.GetType().Name + " has no method " + name);
+                Debug.Log("error: " + target.GetType().Name + " has no method " + name);
                 return null;
             }
             return Invoke(target, m, new object[0]);

@@ -92,7 +92,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return PlayerLoop.StartCoroutine(this, (IEnumerator)Messages.Call(this, methodName, true), methodName);
+            return PlayerLoop.StartCoroutine(this, (IEnumerator)Messages.Call(this, methodName), methodName);
         }
 
         public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopCoroutines(c => c.owner == this && c.routine == routine); }

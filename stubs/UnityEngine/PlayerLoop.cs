@@ -181,7 +181,7 @@ namespace UnityEngine
                 if (!invokes.Contains(i)) continue;
                 if (i.repeat > 0) i.due += i.repeat;
                 else invokes.Remove(i);
-                if (!i.target.IsDead) Messages.Call(i.target, i.method, true);
+                if (!i.target.IsDead) Messages.Call(i.target, i.method);
             }
         }
 
