@@ -127,7 +127,9 @@ namespace Zalmera.Example
             wand.gameObject.AddComponent<BubblesTool>().ps = Build.Obj("WandBubbles", wand.transform, 0, 0.3f).AddComponent<ParticleSystem>();
             PickController rattle = Build.Prop("Rattle", r, 160, -2.8f, 0.3f, 0.4f, "LeftHandPlaceHolder,RightHandPlaceHolder", true);
             rattle.gameObject.AddComponent<Rattle>().clips = Clips("Rattle", 3, 0.5f);
-            Build.Prop("BeachBall", r, 160.8f, -2.6f, 0.8f, 0.8f, "").gameObject.AddComponent<BeachBall>();
+            PickController ball = Build.Prop("BeachBall", r, 160.8f, -2.6f, 0.8f, 0.8f, "");
+            ball.gameObject.AddComponent<BeachBall>();
+            ball.GetComponent<PolygonCollider2D>().sharedMaterial = new PhysicsMaterial2D { bounciness = 0.6f };
 
             GameObject board = Build.Obj("GameBoard", r, 161, 0);
             Build.Sprite(board, "GameBoard", 4.4f, 0.2f, 20);

@@ -23,11 +23,13 @@ namespace Zalmera.Tests
                 Game.Carry("Uncle", Game.At("DrumsSeat"));
                 Assert.Equal("DrumsSeat", Game.Find("Uncle").transform.parent.name);
                 Assert.Equal(1f, Volume("Drums"));
+                Assert.Contains("Band - Drums (volume 1)", g.Sounds());
                 Assert.Equal(HeartType.DrumKit, shown);
 
                 Player.Wait(0.2f);
                 Game.Carry("Uncle", new Vector3(176, -2, 0));
                 Assert.Equal(0f, Volume("Drums"));
+                Assert.Contains("Band - Drums (volume 0)", g.Sounds());
 
                 Game.Carry("Boy", Game.At("KeyboardSeat"));
                 Assert.Equal(1f, Volume("Keyboard"));

@@ -130,6 +130,18 @@ namespace Zalmera.Tests
                 Assert.NotNull(Game.Find("Apple"));
                 Player.Up();
                 Assert.Null(Game.Find("Apple"));
+
+                Game.Carry("CakeSpoon", Game.At("CakeHolder"));
+                Player.Wait(1);
+                Game.Carry("CakeSpoon", Game.At("Plate1Holder"));
+                Transform plate = Game.Find("Plate1").transform;
+                Assert.Equal("Plate1Holder", Game.Find("CakeSlice(Clone)").transform.parent.name);
+                Game.Carry("Plate1", new Vector3(87, 0.5f, 0));
+                Player.Wait(1.5f);
+                Vector3 landed = plate.position;
+                Player.Wait(1);
+                Assert.Equal(landed, plate.position);
+                Assert.True(landed.y < 0);
             }
         }
 

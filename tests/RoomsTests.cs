@@ -69,7 +69,7 @@ namespace Zalmera.Tests
                 g.world.game.selectedSeason = Season.Autumn;
                 Player.Tap(208, 4);
                 Assert.True(Game.Find("Autumn").activeSelf);
-                Assert.Empty(g.Sounds());
+                Assert.Equal(new[] { "Outdoor Rain Loop stopped" }, g.Sounds());
             }
         }
     }

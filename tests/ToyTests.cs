@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -197,7 +198,7 @@ namespace Zalmera.Tests
         }
 
         [Fact]
-        public void BubblesNeedAColourAndTheRattleStopsAfterItsLastShake()
+        public void BubblesNeedAColourTheRattleStopsAfterItsLastShakeAndTheBallBouncesToRest()
         {
             using (Game g = Game.Room(Scene.Yard, 156))
             {
@@ -225,6 +226,15 @@ namespace Zalmera.Tests
                 Player.Wait(1.6f);
                 Assert.Equal(0f, rattle.localEulerAngles.z);
                 Player.Up();
+
+                g.Sounds();
+                Game.Carry("BeachBall", new Vector3(160.8f, 4.5f, 0));
+                Player.Wait(3);
+                Assert.True(g.Sounds().Count(s => s == "Beach Ball - Drop") > 2);
+                Vector3 rest = Game.At("BeachBall");
+                Player.Wait(1);
+                Assert.Equal(rest, Game.At("BeachBall"));
+                Assert.Empty(g.Sounds());
             }
         }
     }

@@ -1,5 +1,8 @@
 // Stand-in for the Unity engine (not Unity): audio clips and sources. The speaker's stand-in prints
-// "sound: NAME" through Debug.Log on each Play.
+// "sound: NAME" through Debug.Log on each Play, and the changes of a playing source: its volume, mute
+// and Stop.
+using System.Globalization;
+
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -33,9 +36,28 @@ namespace UnityEngine
                 current = value;
             }
         }
+        bool muted;
+        float level = 1;
+
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public float volume { get; set; } = 1;
+        public bool mute
+        {
+            get { return muted; }
+            set
+            {
+                if (value != muted) Tell(value ? " (muted)" : " (unmuted)");
+                muted = value;
+            }
+        }
+        public float volume
+        {
+            get { return level; }
+            set
+            {
+                if (value != level) Tell(" (volume " + value.ToString(CultureInfo.InvariantCulture) + ")");
+                level = value;
+            }
+        }
         public float spatialBlend { get; set; }
 
         /// <summary>True from Play until the clip's length has passed after its delay, or until Stop if it loops.</summary>
@@ -55,6 +77,16 @@ namespace UnityEngine
                 Debug.Log("sound: " + clip.name + (mute ? " (muted)" : volume == 0 ? " (volume 0)" : ""));
         }
 
-        public void Stop() { playing = false; }
+        public void Stop()
+        {
+            Tell(" stopped");
+            playing = false;
+        }
+
+        /// <summary>Tells a change of a source that is heard now; a silent one tells nothing.</summary>
+        void Tell(string change)
+        {
+            if (isPlaying && clip.length > 0) Debug.Log("sound: " + clip.name + change);
+        }
     }
 }

@@ -1,13 +1,20 @@
-// Stand-in for the Unity engine (not Unity): 2D colliders, bodies that fall, and point, ray and line queries.
+// Stand-in for the Unity engine (not Unity): 2D colliders, bodies that fall and bounce, and point, ray and line queries.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
+    /// <summary>How a collider bounces: a body landing goes back up at its landing speed times bounciness.</summary>
+    public class PhysicsMaterial2D : Object
+    {
+        public float bounciness { get; set; }
+    }
+
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
+        public PhysicsMaterial2D sharedMaterial { get; set; }
 
         /// <summary>The outline in local space; closed outlines have an inside.</summary>
         internal virtual Vector2[] Outline { get { return new Vector2[0]; } }
@@ -283,6 +290,12 @@ namespace UnityEngine
             return null;
         }
 
+        static bool Beneath(Transform t, Transform top)
+        {
+            for (; t != null; t = t.parent) if (t == top) return true;
+            return false;
+        }
+
         static void Report(Collider2D a, Collider2D b, HashSet<(Collider2D, Collider2D)> reported)
         {
             if (ignored.Contains((a, b)) || reported.Contains((b, a)) || !a.Usable || !b.Usable) return;
@@ -303,7 +316,8 @@ namespace UnityEngine
             for (int i = 0; i < all.Count; i++)
             {
                 Collider2D s = all[i];
-                if (!s.isTrigger && s.gameObject != body.gameObject && bounds[i].min.x <= b.max.x && bounds[i].max.x >= b.min.x
+                // Colliders beneath the body move with it and never hold it up.
+                if (!s.isTrigger && !Beneath(s.transform, body.transform) && bounds[i].min.x <= b.max.x && bounds[i].max.x >= b.min.x
                     && s.Usable && !own.Exists(c => ignored.Contains((c, s)))) solids.Add(s);
             }
 
@@ -319,7 +333,8 @@ namespace UnityEngine
 
             // A body that starts inside a solid is pushed out on top of it, as the physics engine does.
             Vector2 v = body.velocity + new Vector2(0, gravity * body.gravityScale * dt);
-            if (landed == null && resting)
+            // A rebound that gravity takes back within the step does not leave the ground.
+            if (landed == null && resting && v.y <= 0)
             {
                 body.velocity = Vector2.zero;
                 return false;
@@ -343,7 +358,8 @@ namespace UnityEngine
             }
 
             tr.position += new Vector3(v.x * dt, top - bottom, 0);
-            body.velocity = Vector2.zero;
+            float bounce = own.Max(c => c.sharedMaterial == null ? 0 : c.sharedMaterial.bounciness);
+            body.velocity = new Vector2(0, -v.y * bounce);
             Send(body.gameObject, "OnCollisionEnter2D", new Collision2D { collider = landed, relativeVelocity = -v });
             Send(landed.gameObject, "OnCollisionEnter2D", new Collision2D { collider = own[0], relativeVelocity = v });
             return true;
