@@ -104,7 +104,7 @@ namespace Zalmera
         /// Colliders switched off by disableCharacterAndChildren(true), kept so that the false call
         /// enables exactly these and no others.
         /// </summary>
-        public List<BoxCollider2D> childColliders;
+        public List<Collider2D> childColliders;
 
         /// <summary>
         /// Use this for initialization
@@ -628,7 +628,7 @@ namespace Zalmera
                 // second call finds those colliders already disabled.
                 childColliders.Clear();
 
-                foreach (var item in GetComponentsInChildren<BoxCollider2D>())
+                foreach (var item in GetComponentsInChildren<Collider2D>())
                 {
                     if (item.enabled)
                     {

@@ -4,7 +4,7 @@ namespace Zalmera
 {
     /// <summary>
     /// Keeps an object's place across restarts: it is recorded on release, and again when a dropped
-    /// object lands, and put back at start.
+    /// object comes to rest, on the ground or on anything else, and put back at start.
     /// </summary>
     public class SaveObject : MonoBehaviour
     {
@@ -14,6 +14,12 @@ namespace Zalmera
         {
             SaveManager.Instance.Restore(this);
             GetComponent<PickController>().OnHitGround += HandleHitGround;
+            GetComponent<PickController>().OnGround += HandleGround;
+        }
+
+        void HandleGround(Collider2D coll)
+        {
+            SetCoordinates();
         }
 
         void HandleHitGround(Collision2D coll)

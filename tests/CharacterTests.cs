@@ -116,11 +116,17 @@ namespace Zalmera.Tests
                 Assert.False(Game.Find("Grandpa").GetComponent<BoxCollider2D>().enabled);
                 Player.Wait(0.5f);
                 Assert.False(Game.Find("StallDoorOpen").activeSelf);
+                Player.Drag(6, -1.5f, 15, -1.5f);
+                Assert.Equal("WCNannyHolder", Game.Find("Grandpa").transform.parent.name);
 
                 Player.Tap(4, -1.5f);
                 Assert.Contains("Toilet Stall Door Open", g.Sounds());
                 Assert.True(Game.Find("Grandpa").GetComponent<BoxCollider2D>().enabled);
                 Assert.True(Game.Find("StallDoorOpen").activeSelf);
+                Player.Drag(6, -1.5f, 15, -1.5f);
+                Player.Wait(0.5f);
+                Game.Carry("Baby", Game.At("GrandpaLeftHand"));
+                Assert.Equal("GrandpaLeftHand", Game.Find("Baby").transform.parent.name);
             }
         }
 

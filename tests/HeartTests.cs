@@ -92,12 +92,11 @@ namespace Zalmera.Tests
         {
             using (Game g = Game.Inside())
             {
-                Player.Drag(83, -3, 84, -4.3f);
-                Vector3 ball = Game.At("Ball");
-                Assert.NotEqual(83f, ball.x);
+                Player.Drag(83, -3, 87.6f, -0.8f);
                 Player.Drag(78, -2.3f, 80.5f, -1.2f);
                 Player.Wait(1);
-                Vector3 teddy = Game.At("Teddy");
+                Vector3 ball = Game.At("Ball"), teddy = Game.At("Teddy");
+                Assert.True(ball.y > Game.At("KidMask").y);
 
                 g.Restart();
                 Assert.Equal(ball, Game.At("Ball"));
