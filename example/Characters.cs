@@ -57,6 +57,7 @@ namespace Zalmera.Example
             c.phRightHand.GetComponent<PlaceHolder>().pivot.localPosition = new Vector3(0.3f, 0, 0);
             c.phMouth = Build.Holder(name + "Mouth", go.transform, 0, p.mouthPos.y, 0.3f, 0.3f, "MouthPlaceHolder").transform;
             Build.Sprite(c.phMouth.gameObject, name + "Mouth", 0.3f, 0.1f);
+            c.phMouth.GetComponent<PlaceHolder>().setSortingOrder = true;
             c.phBlanket = Build.Holder(name + "BlanketSpot", go.transform, 0, 0, w, h / 2, "BlanketPlaceHolder").transform;
             c.phBlanket.GetComponent<Collider2D>().enabled = false;
             go.AddComponent<CharacterClothing>().phUniform = c.phUniform;
@@ -140,7 +141,6 @@ namespace Zalmera.Example
             Door door = stall.AddComponent<Door>();
             door.IsOpen = true;
             door.anim = stall.GetComponent<Animator>();
-            door.clips = new[] { build.Clip("Stall Door Close"), build.Clip("Stall Door Open") };
             Build.Sprite(Build.Obj("StallDoorOpen", stall.transform, -0.8f, 0), "StallDoorOpen", 0.4f, 4, 151);
             WCDoor wcDoor = stall.AddComponent<WCDoor>();
             wcDoor.WC = wcBox;
@@ -149,6 +149,10 @@ namespace Zalmera.Example
 
             Person("Grandpa", r, 15, -2, CharacterType.MALE, "Male", "MaleUniformPlaceHolder");
             Person("Baby", r, 11.5f, -2.7f, CharacterType.Toddler, "Toddler", "ToddlerUniformPlaceHolder");
+            Clothing("Bathrobe", r, 2, -3, Cloth.ClothType.Male, "MaleUniformPlaceHolder");
+            GameObject prefabs = new GameObject("BathroomPrefabs");
+            prefabs.isPrefab = true;
+            Throwaway("BathroomLitter", "ToiletPaper", r, prefabs.transform, 8.5f, 0.4f);
         }
     }
 }

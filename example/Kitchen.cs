@@ -47,8 +47,14 @@ namespace Zalmera.Example
 
             GameObject prefabs = new GameObject("KitchenPrefabs");
             prefabs.isPrefab = true;
-            PickController slice = Build.Prop("CakeSlice", prefabs.transform, 0, 0, 0.4f, 0.3f, "PlatePlaceHolder", true);
+            PickController slice = Build.Prop("CakeSlice", prefabs.transform, 0, 0, 0.4f, 0.6f, "PlatePlaceHolder,MouthPlaceHolder", true);
             slice.disableMove = true;
+            EdibleFood sliceFood = slice.gameObject.AddComponent<EdibleFood>();
+            sliceFood.sr = slice.MainSprite;
+            sliceFood.sprites = Build.Sprites("CakeSlice", 3, 0.4f, 0.6f);
+            sliceFood.sr.sprite = sliceFood.sprites[0];
+            AudioClip[] bites = { build.Clip("Crunch 1"), build.Clip("Crunch 2"), build.Clip("Crunch 3") };
+            sliceFood.clips = bites;
             slice.GetComponent<BoxCollider2D>().enabled = false;
             slice.GetComponent<PolygonCollider2D>().enabled = false;
             PickController cakeSpoon = Build.Prop("CakeSpoon", r, 97.6f, -2.85f, 0.6f, 0.3f, "CakePlaceHolder,PlatePlaceHolder,LeftHandPlaceHolder,RightHandPlaceHolder");
@@ -61,7 +67,7 @@ namespace Zalmera.Example
             Plate("Plate2", dishes.transform, 92.6f, 0.15f, 1);
             dishes.AddComponent<ObjectsContainer>().childrenPrefabs = new[] { Plate("Plate", prefabs.transform, 0, 0, 0).transform,
                 Plate("Plate", prefabs.transform, 0, 0, 1).transform };
-            GameObject closet = Build.Obj("PlateCloset", r, 93.5f, 2.5f, "ClosetPlatesPlaceHolder", Build.Interact);
+            GameObject closet = Build.Obj("PlateCloset", dishes.transform, 93.5f, 2.5f, "ClosetPlatesPlaceHolder", Build.Interact);
             closet.transform.position = new Vector3(93.5f, 2.5f, -1);
             Build.Box(closet, 1.6f, 1.2f, true);
             ClosetPlates cp = closet.AddComponent<ClosetPlates>();
@@ -74,13 +80,7 @@ namespace Zalmera.Example
             cph.pivot = cp.pivots[0];
 
             Bin("Bin", r, 99.4f, -2.2f, false);
-            GameObject trash = Build.Obj("Trash", r, 0, 0);
-            PickController peel = Build.Prop("BananaPeel", trash.transform, 89.6f, -2.85f, 0.5f, 0.3f, "GarbagePlaceHolder");
-            peel.ParentObj = trash.transform;
-            peel.gameObject.AddComponent<ThrowableObject>().NeedToBeDestroyed = true;
-            PickController peelPrefab = Build.Prop("BananaPeel", prefabs.transform, 0, 0, 0.5f, 0.3f, "GarbagePlaceHolder");
-            peelPrefab.gameObject.AddComponent<ThrowableObject>().NeedToBeDestroyed = true;
-            trash.AddComponent<ObjectsContainer>().childrenPrefabs = new[] { peelPrefab.transform };
+            Throwaway("Trash", "BananaPeel", r, prefabs.transform, 89.6f, 0.5f);
 
             GameObject fridge = Build.Obj("FridgeDoor", r, 96.5f, 2.8f, "Untagged", Build.Pick);
             Build.Sprite(fridge, "FridgeDoor", 1.4f, 2.2f, 60);
@@ -89,11 +89,14 @@ namespace Zalmera.Example
             fridge.AddComponent<Animator>();
             Child(fridge, "FridgeInside", 0, 0, 1.2f, 2, 50);
             GameObject shelf = Build.Surface("KitchenFridgeShelf", r, 96.5f, 2, 1.2f, 0.1f);
-            shelf.AddComponent<FridgeShelf>().parentGameObject = shelf.transform;
+            FridgeShelf fridgeShelf = shelf.AddComponent<FridgeShelf>();
+            fridgeShelf.parentGameObject = fridge.transform;
+            fridgeShelf.defSortingOrder = 70;
             DoorFridge door = fridge.AddComponent<DoorFridge>();
             door.clips = new[] { build.Clip("Fridge Open"), build.Clip("Fridge Close") };
             door.shelfColliders = new[] { shelf.GetComponent<Collider2D>() };
-            PickController pop = Build.Prop("Popsicle", r, 96.5f, 2.4f, 0.3f, 0.8f, "MouthPlaceHolder", true);
+            PickController pop = Build.Prop("Popsicle", fridge.transform, 0, -0.4f, 0.3f, 0.8f, "MouthPlaceHolder", true);
+            pop.transform.localPosition = new Vector3(0, -0.4f, -0.01f);
             pop.MainSprite.sortingOrder = 70;
             pop.setOrderAtStart = false;
             pop.gameObject.AddComponent<Popsticle>();
@@ -116,7 +119,7 @@ namespace Zalmera.Example
             food.sr = apple.MainSprite;
             food.sprites = Build.Sprites("Apple", 3, 0.5f, 0.5f);
             food.sr.sprite = food.sprites[0];
-            food.clips = new[] { build.Clip("Crunch 1"), build.Clip("Crunch 2"), build.Clip("Crunch 3") };
+            food.clips = bites;
 
             Person("Kid", r, 87.8f, -2.2f, CharacterType.Toddler, "Toddler", "ToddlerUniformPlaceHolder");
             build.AddClips(1, "Kitchen - Pour Drink", "Drinking from Container", "Kitchen - Pour Cereal", "Bathroom - Toilet Flush",
@@ -189,6 +192,18 @@ namespace Zalmera.Example
             PlaceHolder ph = Build.Holder(name + "Holder", pc.transform, 0, 0.3f, 0.8f, 0.4f, "PlatePlaceHolder", false);
             pc.gameObject.AddComponent<Plate>().ph = ph.GetComponent<Collider2D>();
             return pc;
+        }
+
+        /// <summary>A prop for the bin, on the floor at x, that its container makes again once thrown away.</summary>
+        static void Throwaway(string container, string name, Transform r, Transform prefabs, float x, float width)
+        {
+            GameObject trash = Build.Obj(container, r, 0, 0);
+            PickController pc = Build.Prop(name, trash.transform, x, -2.85f, width, 0.3f, "GarbagePlaceHolder");
+            pc.ParentObj = trash.transform;
+            pc.gameObject.AddComponent<ThrowableObject>().NeedToBeDestroyed = true;
+            PickController prefab = Build.Prop(name, prefabs, 0, 0, width, 0.3f, "GarbagePlaceHolder");
+            prefab.gameObject.AddComponent<ThrowableObject>().NeedToBeDestroyed = true;
+            trash.AddComponent<ObjectsContainer>().childrenPrefabs = new[] { prefab.transform };
         }
 
         /// <summary>A bin: a drop spot that swallows throwable props; the toilet is one with isWC and no lid.</summary>

@@ -18,7 +18,7 @@ namespace Zalmera.Example
 
         readonly TextWriter output;
         Dictionary<GameObject, string[]> last = new Dictionary<GameObject, string[]>();
-        static readonly string[] fields = { "active", "parent", "position", "sprite", "colour", "state" };
+        static readonly string[] fields = { "active", "parent", "position", "sprite", "colour", "state", "rotation", "particles" };
 
         public Player(TextWriter output)
         {
@@ -113,6 +113,8 @@ namespace Zalmera.Example
         {
             SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
             Animator anim = go.GetComponent<Animator>();
+            ParticleSystem ps = go.GetComponent<ParticleSystem>();
+            EllipsoidParticleEmitter emitter = go.GetComponent<EllipsoidParticleEmitter>();
             Vector3 p = go.transform.position;
             return new[]
             {
@@ -122,6 +124,8 @@ namespace Zalmera.Example
                 sr == null || sr.sprite == null ? "-" : sr.sprite.name + (sr.enabled ? "" : " (hidden)"),
                 sr == null ? "-" : sr.color.ToString(),
                 anim == null ? "-" : anim.state,
+                go.transform.eulerAngles.z.ToString("0.##", CultureInfo.InvariantCulture),
+                ps != null ? (ps.isPlaying ? "on" : "off") : emitter != null ? (emitter.emit ? "on" : "off") : "-",
             };
         }
 

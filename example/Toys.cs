@@ -99,7 +99,7 @@ namespace Zalmera.Example
             TunnelSlider ts = slide.gameObject.AddComponent<TunnelSlider>();
             ts.ph = Build.Holder("TunnelSlideTop", slide.transform, 0, 0.7f, 1, 0.8f, "SliderPlaceHolder");
 
-            GameObject bar = Build.Spot("SwingBar", r, 149.5f, 0, 17, 1, "SwingPlaceHolder");
+            GameObject bar = Build.Spot("SwingBar", r, 149.5f, 0, 17, 1, "SwingPlaceHolder", -1.5f);
             bar.transform.GetChild(0).tag = "Pivot";
             PickController chair = Build.Prop("RockingChair", r, 155, -2.5f, 1.2f, 1, "SwingPlaceHolder");
             chair.gameObject.AddComponent<AttachObject>();
@@ -148,7 +148,6 @@ namespace Zalmera.Example
             Build.Obj("SparkleStars", sparkles.transform, 0, 0).AddComponent<ParticleSystem>();
             Build.Obj("SparkleDust", sparkles.transform, 0, 0).AddComponent<ParticleSystem>();
             sparkles.AddComponent<CFX_ShurikenThreadFix>();
-            sparkles.SetActive(false);
 
             Person("Twin", r, 137.8f, -2.7f, CharacterType.Toddler, "Toddler", "ToddlerUniformPlaceHolder");
         }

@@ -208,6 +208,7 @@ namespace Zalmera.Example
             tissueSpawner.spriteStates = Build.Sprites("TissueBox", 3, 1, 1);
             tissueSpawner.sr = Build.Sprite(tissues, "TissueBox", 1, 1, 300);
             tissueSpawner.sr.sprite = tissueSpawner.spriteStates[0];
+            Build.Surface("Tissue Shelf", tissues.transform, 0, 0.45f, 1, 0.1f);
             tissueSpawner.prefab = Tissue("Tissue", prefabs.transform, 0, 0).transform;
             Tissue("Tissue", r, 88.5f, -2.7f);
         }

@@ -134,14 +134,21 @@ namespace Zalmera.Tests
                 Game.Carry("CakeSpoon", Game.At("CakeHolder"));
                 Player.Wait(1);
                 Game.Carry("CakeSpoon", Game.At("Plate1Holder"));
-                Transform plate = Game.Find("Plate1").transform;
-                Assert.Equal("Plate1Holder", Game.Find("CakeSlice(Clone)").transform.parent.name);
+                Transform plate = Game.Find("Plate1").transform, slice = Game.Find("CakeSlice(Clone)").transform;
+                Assert.Equal("Plate1Holder", slice.parent.name);
                 Game.Carry("Plate1", new Vector3(87, 0.5f, 0));
                 Player.Wait(1.5f);
                 Vector3 landed = plate.position;
                 Player.Wait(1);
                 Assert.Equal(landed, plate.position);
                 Assert.True(landed.y < 0);
+
+                Player.Down(slice.position.x, slice.position.y + 0.25f);
+                Player.Move(mouth.x, mouth.y / 0.99f - 0.75f);
+                Player.Wait(2.5f);
+                Assert.Contains("Crunch 3", g.Sounds());
+                Player.Up();
+                Assert.Null(Game.Find("CakeSlice(Clone)"));
             }
         }
 
@@ -159,6 +166,8 @@ namespace Zalmera.Tests
                 Assert.Equal(1f, plate.GetComponent<SpriteRenderer>().color.a);
                 Assert.Equal(Vector3.one, plate.localScale);
                 Assert.Contains("Bathroom Bin Close", g.Sounds());
+                Player.Wait(25);
+                Assert.Null(Game.Find("Plate(Clone)"));
 
                 Player.Down(93.5f, 2.1f);
                 Player.Move(95, 2.1f);
@@ -236,12 +245,10 @@ namespace Zalmera.Tests
         {
             using (Game g = Game.Bathroom())
             {
-                Game.Find("BananaPeel").transform.position = new Vector3(8, -2.85f, 0);
-                g.Sounds();
-                Game.Carry("BananaPeel", Game.At("WCBin"));
+                Game.Carry("ToiletPaper", Game.At("WCBin"));
                 Assert.Contains("Bathroom - Toilet Flush", g.Sounds());
                 Player.Wait(0.5f);
-                Assert.Null(Game.Find("BananaPeel"));
+                Assert.Null(Game.Find("ToiletPaper"));
             }
         }
     }

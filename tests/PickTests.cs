@@ -125,7 +125,7 @@ namespace Zalmera.Tests
                 Assert.Equal(400, Pick("Hat").MainSprite.sortingOrder);
                 Assert.Equal(1, g.Sounds().Count(s => s == "Generic Item Drop Sound v2"));
 
-                Player.Drag(kept.x, kept.y, 90.3f, 0);
+                Player.Drag(kept.x, kept.y, 86.6f, 0);
                 Player.Wait(1);
                 Assert.Equal(-2.6f, Game.Find("Ball").transform.position.y, 2);
                 Assert.Equal(5, Pick("Ball").MainSprite.sortingOrder);
