@@ -96,7 +96,7 @@ namespace Zalmera.Example
             door.clips = new[] { build.Clip("Fridge Open"), build.Clip("Fridge Close") };
             door.shelfColliders = new[] { shelf.GetComponent<Collider2D>() };
             PickController pop = Build.Prop("Popsicle", fridge.transform, 0, -0.4f, 0.3f, 0.8f, "MouthPlaceHolder", true);
-            pop.transform.localPosition = new Vector3(0, -0.4f, -0.01f);
+            pop.transform.localPosition += new Vector3(0, 0, -0.01f);
             pop.MainSprite.sortingOrder = 70;
             pop.setOrderAtStart = false;
             pop.gameObject.AddComponent<Popsticle>();

@@ -317,7 +317,7 @@ namespace UnityEngine
             {
                 Collider2D s = all[i];
                 // Colliders beneath the body move with it and never hold it up.
-                if (!s.isTrigger && !Beneath(s.transform, body.transform) && bounds[i].min.x <= b.max.x && bounds[i].max.x >= b.min.x
+                if (!s.isTrigger && bounds[i].min.x <= b.max.x && bounds[i].max.x >= b.min.x && !Beneath(s.transform, body.transform)
                     && s.Usable && !own.Exists(c => ignored.Contains((c, s)))) solids.Add(s);
             }
 
