@@ -71,12 +71,13 @@ public class Randomizer{
 	}
 	
 	/// <summary>
-	/// Avoids only repeating the previous number, not earlier ones, and never runs out.
+	/// Avoids only repeating the previous number, not earlier ones, and never runs out. A range of
+	/// one number gives that number every time.
 	/// </summary>
 	public int getSemi(){
 		int newRandom = randomNr( min, max);
 		if (_lastNumber != -999999){
-			while (newRandom == _lastNumber){
+			while (newRandom == _lastNumber && min != max){
 				newRandom = randomNr( min, max);
 			}
 		}
@@ -118,7 +119,7 @@ public class Randomizer{
 	/// with 3 gives 2000.
 	/// </summary>
 	public static int normalizeFloat (float initialValue, int decimals){
-		string[] splitString = initialValue.ToString().Split (new char[] {'.'});
+		string[] splitString = initialValue.ToString(System.Globalization.CultureInfo.InvariantCulture).Split (new char[] {'.'});
 		int length;
 		
 		try{

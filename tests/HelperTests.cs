@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Xunit;
 using Zalmera;
 
@@ -40,6 +41,10 @@ namespace Zalmera.Tests
                 Assert.NotEqual(last, next);
                 last = next;
             }
+
+            Randomizer one = new Randomizer(4, 4);
+            Assert.Equal(4, one.getSemi());
+            Assert.Equal(4, one.getSemi());
         }
 
         [Fact]
@@ -47,6 +52,19 @@ namespace Zalmera.Tests
         {
             Assert.Equal(314, Randomizer.normalizeFloat(3.14159f, 2));
             Assert.Equal(2000, Randomizer.normalizeFloat(2f, 3));
+
+            CultureInfo before = CultureInfo.CurrentCulture;
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                Assert.Equal(314, Randomizer.normalizeFloat(3.14159f, 2));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
         }
 
         [Fact]
