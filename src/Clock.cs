@@ -66,6 +66,7 @@ namespace Zalmera
                 needles[1].transform.Rotate(Vector3.forward * Time.deltaTime * -300);
                 yield return null;
             }
+            acClockWinding.Stop();
             EventsManager.Instance.TriggerShowHeart(HeartType.Clock);
             StartCoroutine(YAnimFrames());
 

@@ -35,6 +35,7 @@ namespace Zalmera
         {
             if (!IsOpen)
             {
+                CancelInvoke("DisableChilds");
                 // Children are turned on before the open animation plays so they are visible while
                 // it runs.
                 foreach (Transform t in transform)
@@ -42,9 +43,7 @@ namespace Zalmera
                     t.gameObject.SetActive(true);
                 }
 
-                // The length check does not cover index 1, so an array with one element throws
-                // here.
-                if (clips.Length > 0 && clips[1] != null)
+                if (clips.Length > 1 && clips[1] != null)
                 {
                     SoundManager.Instance.Play(SoundManager.SoundType.Effect, clips[1].name);
                 }

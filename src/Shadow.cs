@@ -12,6 +12,7 @@ namespace Zalmera
         public bool state;
         public float targetAlpha;
         float addVal = 0.25f;
+        Coroutine fade;
 
         public void Light(bool state, float val)
         {
@@ -23,14 +24,20 @@ namespace Zalmera
 
         public void LightOn()
         {
-            StopCoroutine(YLighOff());
-            StartCoroutine(YLighOn());
+            if (fade != null)
+            {
+                StopCoroutine(fade);
+            }
+            fade = StartCoroutine(YLighOn());
         }
 
         public void LightOff()
         {
-            StopCoroutine(YLighOn());
-            StartCoroutine(YLighOff());
+            if (fade != null)
+            {
+                StopCoroutine(fade);
+            }
+            fade = StartCoroutine(YLighOff());
         }
 
 
@@ -39,12 +46,10 @@ namespace Zalmera
             if (state)
             {
                 // The target is relative to the current alpha, so repeated calls add up; alpha
-                // moves 0.01 per frame, clamped to 0..1.
+                // and its target are clamped to 0..1, and alpha moves 0.01 per frame.
                 float alpha = sr.color.a;
-                targetAlpha = alpha + addVal;
+                targetAlpha = Mathf.Clamp(alpha + addVal, 0, 1);
 
-                // A target above 1 or below 0 is never reached by the clamped alpha, so the loop
-                // would run on.
                 while (sr.color.a < targetAlpha)
                 {
                     alpha = Mathf.Clamp(alpha + 0.01f, 0, 1);
@@ -55,7 +60,7 @@ namespace Zalmera
             else
             {
                 float alpha = sr.color.a;
-                targetAlpha = alpha - addVal;
+                targetAlpha = Mathf.Clamp(alpha - addVal, 0, 1);
 
                 while (sr.color.a > targetAlpha)
                 {
@@ -75,7 +80,7 @@ namespace Zalmera
 
             while (sr.color.a < targetAlpha)
             {
-                alpha = Mathf.Clamp(alpha + 0.1f, 0, 1);
+                alpha = Mathf.Clamp(alpha + 0.1f, 0, targetAlpha);
                 sr.color = new Color(0, 0, 0, alpha);
                 yield return null;
             }

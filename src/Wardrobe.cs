@@ -74,8 +74,8 @@ namespace Zalmera
         private void ShowNewSeasonClothes()
         {
             // ChangeSeason increments seasonIndex before this runs, so the wrap to 0 happens here,
-            // lazily. HideContent repeats the check because the index can sit at seasons.Length in
-            // between.
+            // lazily. ChangeSeason, ShowContent and HideContent repeat the check because the index
+            // can sit at seasons.Length in between.
             if(seasonIndex == seasons.Length)
             {
                 seasonIndex = 0;
@@ -102,6 +102,10 @@ namespace Zalmera
         /// </summary>
         public void ChangeSeason()
         {
+            if(seasonIndex == seasons.Length)
+            {
+                seasonIndex = 0;
+            }
             Collider2D[] colls = seasonsColliders[seasonIndex].GetComponentsInChildren<Collider2D>();
             foreach(Collider2D coll in colls)
             {
@@ -125,6 +129,10 @@ namespace Zalmera
 
         public void ShowContent()
         {
+            if(seasonIndex == seasons.Length)
+            {
+                seasonIndex = 0;
+            }
             Collider2D[] colls = seasonsColliders[seasonIndex].GetComponentsInChildren<Collider2D>();
             foreach(Collider2D coll in colls)
             {

@@ -24,9 +24,21 @@ namespace Zalmera.Tests
                 Assert.Contains("Chandelier 1", g.Sounds());
                 Assert.Equal(0f, Alpha("InsideShadow"), 2);
 
+                // The curtain darkens the shadow while the chandelier does; switched off again,
+                // each lightens it by its own step, down to 0 and no further.
+                Player.Tap(62, 4.3f);
+                Player.Tap(58.5f, 2.5f);
+                Player.Wait(1);
+                Player.Tap(58.5f, 2.5f);
+                Player.Wait(1);
+                Player.Tap(62, 4.3f);
+                Player.Wait(0.5f);
+                Assert.Equal(0f, Alpha("InsideShadow"), 2);
+                Assert.Equal(0f, Game.Find("InsideShadow").GetComponent<Shadow>().targetAlpha);
+
                 Player.Tap(72, 4.3f);
                 Player.Wait(0.2f);
-                Assert.Equal(0.3f, Alpha("LobbyShadow"), 2);
+                Assert.Equal(0.217f, Alpha("LobbyShadow"), 3);
                 Player.Tap(72, 4.3f);
                 Player.Wait(0.2f);
                 Assert.Equal(0f, Alpha("LobbyShadow"), 2);
@@ -104,7 +116,9 @@ namespace Zalmera.Tests
                 Assert.Equal(HeartType.Summer, shown);
                 Player.Wait(2.2f);
                 Assert.Equal(HeartType.Clock, shown);
-                Assert.Contains("Crazy Clock Loop", g.Sounds());
+                List<string> sounds = g.Sounds();
+                Assert.Contains("Crazy Clock Loop", sounds);
+                Assert.Contains("Clock Winding stopped", sounds);
 
                 Player.Tap(83, 4.3f);
                 Player.Wait(0.3f);
@@ -132,6 +146,13 @@ namespace Zalmera.Tests
                 Assert.False(cup.activeSelf);
                 Assert.Contains("Cupboard Close", g.Sounds());
 
+                // Opened again before the inside is hidden: it stays shown.
+                Player.Tap(74.5f, 3);
+                Player.Tap(74.5f, 3);
+                Player.Tap(74.5f, 3);
+                Player.Wait(0.5f);
+                Assert.True(cup.activeSelf);
+
                 g.world.screen.ScreenScroll(new Vector3(10, 0, 0));
                 Player.Tap(53, -0.5f);
                 Assert.Equal("open", Game.Find("LobbyDoor").GetComponent<Animator>().state);
@@ -156,9 +177,11 @@ namespace Zalmera.Tests
                 {
                     Player.Tap(70.4f, 3.3f);
                     Assert.Contains(g.Sounds(), s => s.StartsWith("Weather Change Button "));
+                    // Past the last season, the door is opened again before the change is shown.
+                    if (season == 4) Player.Tap(68.25f, 1.5f);
                     Player.Wait(1.2f);
                 }
-                Assert.Equal(new[] { HeartType.Summer, HeartType.Winter, HeartType.Summer }, hearts);
+                Assert.Equal(new[] { HeartType.Summer, HeartType.Winter, HeartType.Summer, HeartType.Summer }, hearts);
                 Assert.Equal(Season.Summer, g.world.game.selectedSeason);
                 Assert.True(Game.Find("SummerClothes").activeSelf);
                 Assert.False(Game.Find("AutumnClothes").activeSelf);
