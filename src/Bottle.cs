@@ -149,8 +149,7 @@ namespace Zalmera
         void InvokeRefill(){
             Type = LiquidType.Milk;
             sr.sprite = sprites[1];
-            // Refill sets exactly 3 pours, not defCounter.
-            counter = 3;
+            counter = defCounter;
         }
     }
 }

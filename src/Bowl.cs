@@ -64,8 +64,7 @@ namespace Zalmera
             return Type;
         }
         public void ClearBowl(){
-            // CounterState is left unchanged here, so the next AddCereals continues from the old
-            // level.
+            CounterState = 0;
             srCereals.gameObject.SetActive(false);
         }
     }

@@ -52,6 +52,7 @@ namespace Zalmera
             spriteIndex = Mathf.Clamp(spriteIndex + 1, 0, sprites.Length);
             if (spriteIndex == sprites.Length)
             {
+                CancelInvoke("Eaten");
                 sr.gameObject.SetActive(doNotDestroy);
                 canBeDestroyed = true;
             }

@@ -107,6 +107,9 @@ namespace Zalmera.Tests
                 Game.Carry("Bowl1", Game.At("Bin"));
                 Player.Wait(0.4f);
                 Assert.True(bowl.IsEmpty);
+                Game.Carry("CornFlakesBox", Game.At("Bowl1Holder"));
+                Assert.Equal(1, bowl.CounterState);
+                Assert.Equal("CornFlakesLevel0", bowl.srCereals.sprite.name);
             }
         }
 
@@ -125,7 +128,8 @@ namespace Zalmera.Tests
                 Player.Wait(0.1f);
                 Assert.Equal("Apple1", apple.sr.sprite.name);
                 Assert.Equal(new[] { "Crunch 1" }, g.Sounds());
-                Player.Wait(1.5f);
+                Player.Wait(3);
+                Assert.Equal(new[] { "Crunch 2", "Crunch 3" }, g.Sounds());
                 Assert.False(apple.sr.gameObject.activeSelf);
                 Assert.NotNull(Game.Find("Apple"));
                 Player.Up();
