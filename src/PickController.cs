@@ -298,9 +298,10 @@ namespace Zalmera
 
             if (!disableMove)
             {
-                // Probes the bottom center of the collider: resting on L_FREEZE keeps it
-                // kinematic, otherwise it falls under gravity.
-                Vector2 check = (Vector2)PolyColliderObj.bounds.center - new Vector2(0, PolyColliderObj.bounds.extents.y);
+                // Probes the bottom center of the collider, the box where there is no polygon:
+                // resting on L_FREEZE keeps it kinematic, otherwise it falls under gravity.
+                Bounds bottom = PolyColliderObj != null ? PolyColliderObj.bounds : BoxColliderObj.bounds;
+                Vector2 check = (Vector2)bottom.center - new Vector2(0, bottom.extents.y);
                 Collider2D ground = Physics2D.OverlapPoint(check, LayerMask.GetMask("L_FREEZE"));
 
                 RigidbodyObj.isKinematic = ground;
@@ -455,7 +456,10 @@ namespace Zalmera
                 SetSpritesSortingOrders();
             }
 
-            PolyColliderObj.enabled = true;
+            if (PolyColliderObj != null)
+            {
+                PolyColliderObj.enabled = true;
+            }
 
             if (OnReset != null)
                 OnReset();

@@ -96,7 +96,10 @@ namespace Zalmera
             if (attach && pivot != null)
             {
                 // Made kinematic before parenting so physics does not pull it away from the pivot.
-                obj.GetComponent<PickController>().RigidbodyObj.isKinematic = true;
+                if (obj.GetComponent<PickController>() != null)
+                {
+                    obj.GetComponent<PickController>().RigidbodyObj.isKinematic = true;
+                }
                 obj.SetParent(transform);
                 if (pivot != null)
                 {

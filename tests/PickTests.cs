@@ -72,6 +72,28 @@ namespace Zalmera.Tests
         }
 
         [Fact]
+        public void APropWithOnlyItsBoxColliderIsWornAndDroppedForTheNext()
+        {
+            using (Game g = Game.Bedroom())
+            {
+                GameObject block = Build.Obj("Block", Game.Find("Inside").transform, 66.5f, 3.5f, "Untagged", Build.Pick);
+                SpriteRenderer sr = Build.Sprite(block, "Block", 0.4f, 0.4f);
+                PickController pc = block.AddComponent<PickController>();
+                pc.MainSprite = sr;
+                pc.BoxColliderObj.size = new Vector2(0.4f, 0.4f);
+                pc.targetTag = "HatPlaceHolder";
+                pc.interactLayers = (1 << 0) | (1 << Build.Freeze);
+                Player.Step();
+
+                Game.Carry("Block", Game.At("DadHatSpot"));
+                Assert.Equal("DadHatSpot", block.transform.parent.name);
+                Game.Carry("Cap", Game.At("DadHatSpot"));
+                Assert.Equal("DadHatSpot", Game.Find("Cap").transform.parent.name);
+                Assert.Null(block.transform.parent);
+            }
+        }
+
+        [Fact]
         public void APressTakesThePropWithTheHighestSortingOrder()
         {
             using (Game g = Game.Inside())
