@@ -67,6 +67,7 @@ namespace Zalmera
         }
 
         private AudioController ac;
+        private Coroutine anim;
         #endregion
 
         #region Start, Attach, Set Connections etc...
@@ -426,7 +427,12 @@ namespace Zalmera
             if(canMove)
             {
                 ac.Play();
-                StartCoroutine(YAnim());
+                // A run still going is replaced, so a car never moves twice in a frame.
+                if(anim != null)
+                {
+                    StopCoroutine(anim);
+                }
+                anim = StartCoroutine(YAnim());
                 if(type == Type.Locomotive)
                 {
                     lights[0].StartBlinking();

@@ -40,6 +40,24 @@ namespace Zalmera.Tests
         }
 
         [Fact]
+        public void StartedAgainBeforeItsDueRestartTheTrainKeepsItsOwnSpeed()
+        {
+            using (Game g = Game.Room(Scene.Inside, 68))
+            {
+                Transform loco = Game.Find("Locomotive").transform;
+                Player.Tap(61.5f, 1.4f);
+                Player.Wait(7.5f);
+                Player.Tap(61.5f, 1.4f);
+                Player.Wait(1.1f);
+                Player.Tap(61.5f, 1.4f);
+                Player.Wait(2.5f);
+                float x = loco.position.x;
+                Player.Wait(0.5f);
+                Assert.Equal(1f, x - loco.position.x, 2);
+            }
+        }
+
+        [Fact]
         public void CarsCoupleBehindAndTheLocomotiveTakesNoneInFront()
         {
             using (Game g = Game.Room(Scene.Inside, 68))
