@@ -15,6 +15,7 @@ namespace Zalmera
         PickController pc;
         bool stopAnim;
         AudioController ac;
+        Coroutine animRoutine;
 
         void Start()
         {
@@ -85,7 +86,11 @@ namespace Zalmera
         void StartAnim()
         {
             stopAnim = false;
-            StartCoroutine(YAnim());
+            // A wobble already running goes on; only one runs at a time.
+            if (animRoutine == null)
+            {
+                animRoutine = StartCoroutine(YAnim());
+            }
             if (!ac.IsPlaying)
             {
 
@@ -111,6 +116,7 @@ namespace Zalmera
                 counter += Time.deltaTime * 20;
                 yield return null;
             }
+            animRoutine = null;
         }
 
     }

@@ -221,6 +221,9 @@ namespace Zalmera.Tests
                 Player.Move(161, -1, 2);
                 Player.Move(160, 0, 2);
                 Assert.Contains(g.Sounds(), s => s.StartsWith("Rattle "));
+                float tilt = rattle.localEulerAngles.z;
+                Player.Move(161, -1, 1);
+                Assert.NotEqual(tilt, rattle.localEulerAngles.z);
                 Player.Wait(1);
                 Assert.NotEqual(0f, rattle.localEulerAngles.z);
                 Player.Wait(1.6f);
