@@ -365,6 +365,7 @@ namespace Zalmera
                         // character leaves it, and HandleWasAttached sends the matching MouseUp.
                         targetCollider.GetComponentInParent<IClickable>().MouseDown();
                     }
+                    targetCollider = null;
                 }
             }
 

@@ -95,6 +95,7 @@ namespace Zalmera{
 			if(targetCollider != null){
 				if(!targetCollider.bounds.Contains(transform.position)){
 					IdleState();
+					delay = 0;
 				}
 			}
 		}
