@@ -19,6 +19,7 @@ namespace Zalmera{
 
 		bool bounce, walk;
 		float delay;
+		Coroutine walkRoutine;
 
 		AudioController ac;
 		// Use this for initialization
@@ -132,9 +133,11 @@ namespace Zalmera{
 			// Random.Range with ints excludes the max, so this picks drop sound 1, 2 or 3.
 			SoundManager.Instance.Play (SoundManager.SoundType.Effect, "Hamster Drop " + Random.Range (1, 4));
 
-			StopCoroutine("YWalk");
+			if(walkRoutine != null){
+				StopCoroutine(walkRoutine);
+			}
 			// The cast requires the ground collider to be an EdgeCollider2D.
-			StartCoroutine(YWalk((EdgeCollider2D)coll.collider));
+			walkRoutine = StartCoroutine(YWalk((EdgeCollider2D)coll.collider));
 
 			// Kinematic so physics stops moving the hamster while YWalk does.
 			pc.RigidbodyObj.isKinematic = true;
