@@ -513,7 +513,7 @@ namespace Zalmera
                 }
 
                 // After the whole train has left past the left bound, it stops and restarts after
-                // delay seconds.
+                // delay seconds unless the lever has been pulled to stop it.
                 if(transform.position.x < limits[0])
                 {
                     StopMoving();
@@ -524,6 +524,11 @@ namespace Zalmera
 
         private void RestartMovingTrain()
         {
+            // A lever pulled to stop while the train was away keeps it stopped.
+            if(!trainLever.IsActive)
+            {
+                return;
+            }
             StartMoving();
             lights[1].StartBlinking();
             barriers[1].Open();

@@ -40,7 +40,7 @@ namespace Zalmera.Tests
         }
 
         [Fact]
-        public void StartedAgainBeforeItsDueRestartTheTrainKeepsItsOwnSpeed()
+        public void StartedAgainBeforeItsDueRestartItKeepsItsOwnSpeedAndStoppedInTheTunnelItStays()
         {
             using (Game g = Game.Room(Scene.Inside, 68))
             {
@@ -54,6 +54,11 @@ namespace Zalmera.Tests
                 float x = loco.position.x;
                 Player.Wait(0.5f);
                 Assert.Equal(1f, x - loco.position.x, 2);
+
+                Player.Wait(9);
+                Player.Tap(61.5f, 1.4f);
+                Player.Wait(3);
+                Assert.True(loco.position.x < 61);
             }
         }
 
