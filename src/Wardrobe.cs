@@ -73,9 +73,8 @@ namespace Zalmera
 
         private void ShowNewSeasonClothes()
         {
-            // ChangeSeason increments seasonIndex before this runs, so the wrap to 0 happens here,
-            // lazily. ChangeSeason, ShowContent and HideContent repeat the check because the index
-            // can sit at seasons.Length in between.
+            // ChangeSeason wraps seasonIndex to 0 as it moves it past the last season, so this
+            // check and the one in HideContent find it already in range.
             if(seasonIndex == seasons.Length)
             {
                 seasonIndex = 0;
@@ -102,16 +101,16 @@ namespace Zalmera
         /// </summary>
         public void ChangeSeason()
         {
-            if(seasonIndex == seasons.Length)
-            {
-                seasonIndex = 0;
-            }
             Collider2D[] colls = seasonsColliders[seasonIndex].GetComponentsInChildren<Collider2D>();
             foreach(Collider2D coll in colls)
             {
                 coll.enabled = false;
             }
             seasonIndex++;
+            if(seasonIndex == seasons.Length)
+            {
+                seasonIndex = 0;
+            }
             StartCoroutine(YAnim());
         }
 
@@ -129,10 +128,6 @@ namespace Zalmera
 
         public void ShowContent()
         {
-            if(seasonIndex == seasons.Length)
-            {
-                seasonIndex = 0;
-            }
             Collider2D[] colls = seasonsColliders[seasonIndex].GetComponentsInChildren<Collider2D>();
             foreach(Collider2D coll in colls)
             {
