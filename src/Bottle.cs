@@ -43,10 +43,9 @@ namespace Zalmera
             if (coll.tag == "GlassPlaceHolder")
             {
                 Glass g = coll.transform.parent.GetComponent<Glass>();
-                if (g.Type != LiquidType.None)
+                if (Type != LiquidType.None)
                 {
-                    // Tilts the bottle over a glass that already has liquid. A glass that is still
-                    // empty gets filled below before it is tilted.
+                    // Tilts a bottle that still holds liquid over the glass; an empty one stays upright.
                     sr.transform.localEulerAngles = new Vector3(0, 0, -100);
                     sr.transform.position = coll.transform.GetChild(0).position;
                 }
