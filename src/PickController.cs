@@ -696,8 +696,7 @@ namespace Zalmera
 
             Vector3 limit = MoveBetweenBounds(moveX, moveY);
 
-            // The 0.99 factor pulls y slightly toward zero each frame.
-            transform.position = new Vector3(limit.x, (limit.y * 0.99f), (useZorder ? zOrder : transform.position.z));
+            transform.position = new Vector3(limit.x, limit.y, (useZorder ? zOrder : transform.position.z));
         }
 
         private void NonTaggedContainers(bool show)

@@ -94,7 +94,7 @@ namespace Zalmera.Tests
             PickController pc = Find(name).GetComponent<PickController>();
             Vector3 from = pc.transform.position;
             Player.Down(from.x, from.y);
-            Player.Move(to.x, to.y / 0.99f - (pc.isCharacter ? 0 : pc.pickupOffset));
+            Player.Move(to.x, to.y - (pc.isCharacter ? 0 : pc.pickupOffset));
             Player.Wait(hold);
             Player.Up();
         }

@@ -96,12 +96,12 @@ namespace Zalmera.Tests
                 Spoon spoon = Game.Find("Spoon").GetComponent<Spoon>();
                 Vector3 rim = Game.At("Bowl1Holder"), mouth = Game.At("KidMouth");
                 Player.Down(96.9f, -2.85f);
-                Player.Move(rim.x, rim.y / 0.99f - 1);
+                Player.Move(rim.x, rim.y - 1);
                 Assert.False(spoon.IsEmpty);
                 Assert.Equal("SpoonCornFlakes", spoon.srCereals.sprite.name);
                 Assert.Equal(1, bowl.CounterState);
 
-                Player.Move(mouth.x, mouth.y / 0.99f - 1);
+                Player.Move(mouth.x, mouth.y - 1);
                 Assert.True(spoon.IsEmpty);
                 Player.Up();
                 Game.Carry("Bowl1", Game.At("Bin"));
@@ -121,7 +121,7 @@ namespace Zalmera.Tests
                 EdibleFood apple = Game.Find("Apple").GetComponent<EdibleFood>();
                 Vector3 mouth = Game.At("KidMouth");
                 Player.Down(92.2f, -2.75f);
-                Player.Move(mouth.x, mouth.y / 0.99f - 1);
+                Player.Move(mouth.x, mouth.y - 1);
                 g.Sounds();
                 Player.Wait(0.7f);
                 Assert.Equal("Apple0", apple.sr.sprite.name);
@@ -148,7 +148,7 @@ namespace Zalmera.Tests
                 Assert.True(landed.y < 0);
 
                 Player.Down(slice.position.x, slice.position.y + 0.25f);
-                Player.Move(mouth.x, mouth.y / 0.99f - 0.75f);
+                Player.Move(mouth.x, mouth.y - 0.75f);
                 Player.Wait(2.5f);
                 Assert.Contains("Crunch 3", g.Sounds());
                 Player.Up();

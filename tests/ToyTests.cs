@@ -45,7 +45,7 @@ namespace Zalmera.Tests
                 foreach (string spot in new[] { "HamsterHouse", "HamsterBed", "TubeSliderTop", "AquariumTop" })
                 {
                     Vector3 at = Game.At(spot);
-                    Player.Move(at.x, at.y / 0.99f - 1);
+                    Player.Move(at.x, at.y - 1);
                     states[spot] = State("Hamster");
                 }
                 Assert.Equal("watch", states["HamsterHouse"]);
@@ -55,7 +55,7 @@ namespace Zalmera.Tests
 
                 SpriteRenderer food = Game.Find("HamsterFood").GetComponent<SpriteRenderer>();
                 Vector3 bowl = Game.At("HamsterBowlSpot");
-                Player.Move(bowl.x, bowl.y / 0.99f - 1);
+                Player.Move(bowl.x, bowl.y - 1);
                 Player.Wait(0.7f);
                 Assert.True(food.enabled);
                 Player.Wait(0.5f);
