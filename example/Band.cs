@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Zalmera.Example
 {
-    /// <summary>Jobs 8 and 9: the band on the yard's stage; the train on the inside room's track.</summary>
+    /// <summary>The band on the yard's stage; the train on the inside room's track.</summary>
     public partial class World
     {
         void Band(Transform r)

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Zalmera.Example
 {
-    /// <summary>Job 4: the characters, their clothes and the spots they sit, sleep and ride on.</summary>
+    /// <summary>The characters, their clothes and the spots they sit, sleep and ride on.</summary>
     public partial class World
     {
         /// <summary>The holders a character may be dropped on; the toddler also takes the potty and a nanny's hands.</summary>

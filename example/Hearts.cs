@@ -16,7 +16,7 @@ namespace Zalmera.Example
         public void OnPointerClick(PointerEventData eventData) { onClick(); }
     }
 
-    /// <summary>Jobs 12 and 13: the hidden hearts, the hearts bar with its gift, and the objects whose place is saved.</summary>
+    /// <summary>The hidden hearts, the hearts bar with its gift, and the objects whose place is saved.</summary>
     public partial class World
     {
         void Hearts()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Zalmera.Example
 {
-    /// <summary>Jobs 5 and 6: food and drink on the inside room's kitchen side; bins, respawn and storage.</summary>
+    /// <summary>Food and drink on the inside room's kitchen side; bins, respawn and storage.</summary>
     public partial class World
     {
         const string DrinkTargets = "SinkPlaceHolder,MouthPlaceHolder,GarbagePlaceHolder,LeftHandPlaceHolder,RightHandPlaceHolder";

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Zalmera.Example
 {
-    /// <summary>Jobs 7 and 15: lights, machines, doors, the wardrobe and seasons; the characters panel.</summary>
+    /// <summary>Lights, machines, doors, the wardrobe and seasons; the characters panel.</summary>
     public partial class World
     {
         /// <summary>Something the player switches by tapping: a pickable that does not move.</summary>

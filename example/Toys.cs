@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Zalmera.Example
 {
-    /// <summary>Jobs 10 and 11: the hamster and its cage in the aquarium room; the yard toys.</summary>
+    /// <summary>The hamster and its cage in the aquarium room; the yard toys.</summary>
     public partial class World
     {
         const string HamsterTargets = "HamsterPlaceHolder,TreePlaceHolder,DuckPlaceHolder,SeesawPlaceHolder,BedPlaceHolder,"

@@ -146,7 +146,7 @@ namespace Zalmera.Example
             Train(r);
         }
 
-        /// <summary>Job 3: surfaces, drop spots and props of the inside room.</summary>
+        /// <summary>Surfaces, drop spots and props of the inside room.</summary>
         void PickAndDrop(Transform r)
         {
             Build.Surface("Hall", r, 93, -4, 14, 2).AddComponent<OverriderSortOrder>().sortingOrder = 5;
