@@ -8,8 +8,6 @@ namespace Zalmera
     {
         public List<GameObject> hearts;
 
-        public UIHeartBar() { }
-
         private void Start()
         {
             this.PopulateHeartsBar();
@@ -51,14 +49,13 @@ namespace Zalmera
 
         private void HandleCheckHeartBar()
         {
-            int index;
-            for (index = 0; index < this.hearts.Count; ++index)
+            for (int index = 0; index < this.hearts.Count; ++index)
             {
                 // Any hidden slot means the bar is not full, so no sound plays.
                 if (!this.hearts[index].activeSelf)
                     return;
             }
-            SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Win Gift Effect", 1f, false, false, true, 0.0f, (Transform)null, false);
+            SoundManager.Instance.Play(SoundManager.SoundType.Effect, "Win Gift Effect", 1f, false, false, true, 0.0f, null, false);
         }
 
         public void HandleClickGift()
@@ -66,32 +63,32 @@ namespace Zalmera
             // Emptying depends on GameManager's full flag, not on the slots themselves.
             if (!GameManager.Instance.HeartsBarIsFull)
                 return;
-            foreach (GameObject current in this.hearts)
+            foreach (GameObject heart in this.hearts)
             {
-                current.SetActive(false);
+                heart.SetActive(false);
                 // The Image is disabled as well as the object deactivated, the same way
                 // PopulateHeartsBar hides a slot.
-                current.GetComponent<Image>().enabled = false;
+                heart.GetComponent<Image>().enabled = false;
             }
         }
 
         /// <summary>
         /// Shows the first hidden slot and sends the heart there. If every slot is already shown,
-        /// index1 stays 0 and the heart goes to slot 0.
+        /// the heart goes to slot 0.
         /// </summary>
         private void HandleMoveHeart(GameObject go)
         {
-            int index1 = 0;
-            for (int index2 = 0; index2 < this.hearts.Count; ++index2)
+            int slot = 0;
+            for (int index = 0; index < this.hearts.Count; ++index)
             {
-                if (!this.hearts[index2].activeSelf)
+                if (!this.hearts[index].activeSelf)
                 {
-                    this.hearts[index2].gameObject.SetActive(true);
-                    index1 = index2;
+                    this.hearts[index].gameObject.SetActive(true);
+                    slot = index;
                     break;
                 }
             }
-            go.GetComponent<Heart>().AnimGoToSlot(this.hearts[index1].transform);
+            go.GetComponent<Heart>().AnimGoToSlot(this.hearts[slot].transform);
         }
     }
 }

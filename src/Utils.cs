@@ -8,10 +8,6 @@ namespace Zalmera
 {
     public class Utils
     {
-        public Utils()
-        {
-        }
-
         /// <summary>
         /// Writes obj as DataContract XML into memory and rewinds the stream so the reader sees it
         /// from the start.
@@ -72,9 +68,9 @@ namespace Zalmera
         {
             List<int> list = new List<int>();
            
-            char[] cerealArr = {'|'};
+            char[] separators = {'|'};
 
-            string[] strArr = str.Split(cerealArr);
+            string[] strArr = str.Split(separators);
 
             // The trailing separator leaves an empty last piece, so it is skipped; "3|7|" gives
             // [3, 7], and a piece that is not an int makes Parse throw.
@@ -89,11 +85,11 @@ namespace Zalmera
         /// <summary>
         /// Linear search by ID; an empty list returns false.
         /// </summary>
-        public static bool SaverContainsIndex(List<Zalmera.Saver> saveObjs, int index)
+        public static bool SaverContainsIndex(List<Saver> saveObjs, int id)
         {
             foreach(Saver s in saveObjs)
             {
-                if(s.ID == index)
+                if(s.ID == id)
                 {
                     return true;
                 }
