@@ -91,7 +91,7 @@ namespace Zalmera
                 lastPosition = Input.mousePosition;
 
                 // Starts at the lowest int so any sprite order, including negative ones, can win.
-                int sortingLayer = int.MinValue;
+                int topSortingOrder = int.MinValue;
 
                 hits = Utilities.Ray2DAll(pickLayer);
 
@@ -99,19 +99,19 @@ namespace Zalmera
                 // returns null and the inner loop throws.
                 foreach (var item in hits)
                 {
-                    PickController item2 = item.collider.GetComponent<PickController>();
+                    PickController pick = item.collider.GetComponent<PickController>();
 
                     // The winner is the single sprite with the highest sortingOrder across all hit
                     // objects, and ties keep the first found.
-                    foreach (var sprite in item2.SpritesObj) //Find topmost item
+                    foreach (var sprite in pick.SpritesObj) //Find topmost item
                     {
                         if (sprite != null)
                         {
-                            if (sprite.sortingOrder > sortingLayer)
+                            if (sprite.sortingOrder > topSortingOrder)
                             {
-                                sortingLayer = sprite.sortingOrder;
+                                topSortingOrder = sprite.sortingOrder;
 
-                                TopMost = item2;
+                                TopMost = pick;
                             }
                         }
                     }
@@ -125,11 +125,11 @@ namespace Zalmera
                 {
                     // Click targets and hearts are only tried when no pickable was under the
                     // pointer.
-                    var hitsClick = Utilities.Ray2D(clickLayer);
+                    var hitClick = Utilities.Ray2D(clickLayer);
 
-                    if (hitsClick.collider != null)
+                    if (hitClick.collider != null)
                     {
-                        clickedObject = hitsClick.collider.GetComponent<IClickable>();
+                        clickedObject = hitClick.collider.GetComponent<IClickable>();
                     }
 
                     if (clickedObject != null)
@@ -163,11 +163,8 @@ namespace Zalmera
 
                 lastPosition = currentPosition;
 
-                bool check1 = !updateOnMoveOnly;
-                bool check2 = deltaPosition != Vector2.zero;
-
                 // With updateOnMoveOnly set, a stationary finger does not call MouseDrag.
-                bool check = check1 || check2; //move or not check
+                bool check = !updateOnMoveOnly || deltaPosition != Vector2.zero; //move or not check
 
                 if (TopMost != null && check)
                 {

@@ -111,7 +111,7 @@ namespace Zalmera
 
         private bool oneTimeSound;
 
-        private List<PlaceHolder> tempPH;
+        private List<PlaceHolder> disabledPlaceHolders;
 
         AudioController acDrop;
 
@@ -506,10 +506,10 @@ namespace Zalmera
             {
                 // Uses the lower of the two y values, so rotated bounds still give the bottom
                 // edge.
-                float topLimit = PolyColliderObj.bounds.min.y < PolyColliderObj.bounds.max.y ? PolyColliderObj.bounds.min.y : PolyColliderObj.bounds.max.y; //avoid wrong max min rotations
+                float bottomY = PolyColliderObj.bounds.min.y < PolyColliderObj.bounds.max.y ? PolyColliderObj.bounds.min.y : PolyColliderObj.bounds.max.y; //avoid wrong max min rotations
 
-                boundsMin = new Vector2(PolyColliderObj.bounds.min.x, topLimit);
-                boundsMax = new Vector2(PolyColliderObj.bounds.max.x, topLimit);
+                boundsMin = new Vector2(PolyColliderObj.bounds.min.x, bottomY);
+                boundsMax = new Vector2(PolyColliderObj.bounds.max.x, bottomY);
                 boundsCenter = Vector2.Lerp(boundsMin, boundsMax, 0.5f);
             }
 
@@ -608,11 +608,11 @@ namespace Zalmera
             for (int i = 8; i < 32; i++)
             {
                 int layer = (1 << i);
-                var felem = ignoredColliders.value & layer;
+                var masked = ignoredColliders.value & layer;
 
-                if (felem == layer)
+                if (masked == layer)
                 {
-                    layers.Add((int)Math.Log((double)layer, 2));
+                    layers.Add((int)Math.Log(layer, 2));
                 }
             }
 
@@ -699,24 +699,24 @@ namespace Zalmera
             transform.position = new Vector3(limit.x, limit.y, (useZorder ? zOrder : transform.position.z));
         }
 
-        private void NonTaggedContainers(bool show)
+        private void NonTaggedContainers(bool hide)
         {
-            if (show) //disable tags
+            if (hide) //disable tags
             {
-                tempPH = new List<PlaceHolder>();
+                disabledPlaceHolders = new List<PlaceHolder>();
 
                 foreach (var item in GameManager.Instance.allPlaceHolders)
                 {
                     if (!Utilities.SplitStringToList(targetTag).Contains(item.tag) && (item.IsColliderEnable && item.IsActive))
                     {
-                        tempPH.Add(item);
+                        disabledPlaceHolders.Add(item);
                         item.ColliderEnable = false;
                     }
                 }
             }
             else  //enable tags
             {
-                foreach (var item in tempPH)
+                foreach (var item in disabledPlaceHolders)
                 {
                     item.ColliderEnable = true;
                 }
