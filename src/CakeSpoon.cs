@@ -42,13 +42,13 @@ namespace Zalmera
                 if (slice != null && coll.GetComponent<PlaceHolder>().IsEmpty)
                 {
                     oneTime = false;
-                    PickController partentPC = coll.transform.parent.GetComponent<PickController>();
-                    if (partentPC != null && partentPC.MainSprite != null)
+                    PickController parentPC = coll.transform.parent.GetComponent<PickController>();
+                    if (parentPC != null && parentPC.MainSprite != null)
                     {
                         // The slice takes the plate's sorting so it draws with it, provided the
                         // plate has a PickController with a main sprite.
-                        slice.GetChild(0).GetComponent<SpriteRenderer>().sortingLayerName = partentPC.MainSprite.sortingLayerName;
-                        slice.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = partentPC.MainSprite.sortingOrder;
+                        slice.GetChild(0).GetComponent<SpriteRenderer>().sortingLayerName = parentPC.MainSprite.sortingLayerName;
+                        slice.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = parentPC.MainSprite.sortingOrder;
                     }
                     
                     // Colliders and movement are switched on only after placement, so the slice

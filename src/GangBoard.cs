@@ -11,10 +11,10 @@ namespace Zalmera
         void Start()
         {
             // Checked every 0.5 s, so each Blink toggle lasts 0.5 s.
-            InvokeRepeating("CheckInstrumens", 0.5f, 0.5f);
+            InvokeRepeating("CheckInstruments", 0.5f, 0.5f);
         }
 
-        void CheckInstrumens()
+        void CheckInstruments()
         {
             if (GetComponentsInChildren<Character>().Length == 4)
             {

@@ -35,7 +35,7 @@ namespace Zalmera
             pc.OnActionDrag += HandleActionDrag;
             pc.OnMouseDrag += HandleMouseDrag;
 
-            ph.OnWasAttached += HandleWasAtthached;
+            ph.OnWasAttached += HandleWasAttached;
             ph.OnWasDetached += HandleWasDetached;
 
 
@@ -64,7 +64,7 @@ namespace Zalmera
                     }
                 }
 
-                AtachToTunnel(pivot);
+                AtachToBar(pivot);
             }
 
             lastTimeActionDrag = Time.time;
@@ -101,7 +101,7 @@ namespace Zalmera
             }
         }
 
-        void HandleWasAtthached(Transform obj)
+        void HandleWasAttached(Transform obj)
         {
             GetComponent<Animator>().Play("play");
 
@@ -113,7 +113,7 @@ namespace Zalmera
             GetComponent<Animator>().CrossFade("default", 0.5f);
         }
 
-        void AtachToTunnel(Transform pivot)
+        void AtachToBar(Transform pivot)
         {
 
             // The pivot moves by the mouse's x change since the last call: pivot 156 plus a change

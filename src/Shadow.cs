@@ -28,7 +28,7 @@ namespace Zalmera
             {
                 StopCoroutine(fade);
             }
-            fade = StartCoroutine(YLighOn());
+            fade = StartCoroutine(YLightOn());
         }
 
         public void LightOff()
@@ -37,7 +37,7 @@ namespace Zalmera
             {
                 StopCoroutine(fade);
             }
-            fade = StartCoroutine(YLighOff());
+            fade = StartCoroutine(YLightOff());
         }
 
 
@@ -72,7 +72,7 @@ namespace Zalmera
             StopCoroutine(YAnim());
         }
 
-        IEnumerator YLighOn()
+        IEnumerator YLightOn()
         {
             float alpha = sr.color.a;
             // Fade in to a fixed 0.217 in steps of 0.1 per frame.
@@ -87,7 +87,7 @@ namespace Zalmera
 
         }
 
-        IEnumerator YLighOff()
+        IEnumerator YLightOff()
         {
             float alpha = sr.color.a;
             // Fade out to fully transparent in steps of 0.1 per frame.

@@ -246,7 +246,7 @@ namespace Zalmera
         /// Only a locomotive checks. It looks 1.75 local units ahead along its facing for anything
         /// tagged "Wagon" on the pick layer. Other cars always return false.
         /// </summary>
-        private bool HasSometingInFront()
+        private bool HasSomethingInFront()
         {
             if(type == Type.Locomotive)
             {
@@ -353,7 +353,7 @@ namespace Zalmera
             DisableColliders(true);
             while(Speed > 0f)
             {
-                stop = HasSometingInFront();
+                stop = HasSomethingInFront();
                 if(canMove && !stop)
                 {
                     Speed = Mathf.Clamp(Speed + Time.deltaTime * 2f, 0f, 2f);
@@ -397,7 +397,7 @@ namespace Zalmera
         /// </summary>
         public void StartMoving()
         {
-            if(isOnRailway && !HasSometingInFront())
+            if(isOnRailway && !HasSomethingInFront())
             {
                 canMove = true;
             }
