@@ -579,12 +579,12 @@ namespace Zalmera
             // InvokeSleeping from replacing the list and losing the colliders already disabled.
             if (listBC2D.Count == 0)
             {
-                var ts = new Transform[]{ phHat, phLeftHand, phMask, phMouth, phRightHand };
+                var holders = new Transform[]{ phHat, phLeftHand, phMask, phMouth, phRightHand };
                 listBC2D = new List<BoxCollider2D>();
 
-                foreach (var b in ts)
+                foreach (var holder in holders)
                 {
-                    foreach (var item in b.GetComponentsInChildren<PickController>())
+                    foreach (var item in holder.GetComponentsInChildren<PickController>())
                     {
                         BoxCollider2D bc2d = item.gameObject.GetComponent<BoxCollider2D>();
                         if (bc2d != null && bc2d.enabled == true)

@@ -28,7 +28,7 @@ namespace Zalmera
             }
         }
 
-        void HandleAttached(PlaceHolder coll)
+        void HandleAttached(PlaceHolder ph)
         {
             SoundManager.Instance.Play(SoundManager.SoundType.Effect, clip.name, 1, false, false, true);
         }

@@ -77,7 +77,7 @@ namespace Zalmera
             float[] rotations = new float[] { 5, 0, -5 };
             
             while (isAnimating) {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < rotations.Length; i++)
                 {
                     // Each of the 3 frames takes two 0.035 s waits, so one shake cycle is about
                     // 0.21 s.

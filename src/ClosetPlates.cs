@@ -60,7 +60,7 @@ namespace Zalmera
             return false;
         }
         public void Arrange(Transform obj){
-            int k = 0;
+            int pivotIndex = 0;
             //Remove parent
             obj.SetParent(null);
             // Plates carrying food are only detached and are not stored.
@@ -76,9 +76,9 @@ namespace Zalmera
                     // Keeps the world z as local z.
                     obj.localPosition = new Vector3(0, 0,obj.position.z);
                     obj.GetComponent<PickController>().DisablePick();
-                    // With no free pivot, k stays 0 and the plate is left detached, though its
-                    // sorting is still set.
-                    k = i;
+                    // With no free pivot, pivotIndex stays 0 and the plate is left detached, though
+                    // its sorting is still set.
+                    pivotIndex = i;
                     break;
                 }
             }
@@ -88,7 +88,7 @@ namespace Zalmera
             {
                 sr.sortingLayerName = "S_ACTIVE";
                 // Sorting starts at 1 and rises with the pivot index, so later slots draw on top.
-                sr.sortingOrder = 1 + k;
+                sr.sortingOrder = 1 + pivotIndex;
             }
 
         }

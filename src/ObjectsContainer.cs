@@ -29,13 +29,13 @@ namespace Zalmera
             ThrowableObject[] throwableObjects = GetComponentsInChildren<ThrowableObject>(true);
             if (throwableObjects.Length < childrenPrefabs.Length) {
                 for (int i = 0; i < childrenPrefabs.Length; i++) {
-                    bool v = false;
+                    bool found = false;
                     foreach (ThrowableObject item in throwableObjects) {
                         if (item.Index == i) {
-                            v = true;
+                            found = true;
                         }
                     }
-                    if (!v) {
+                    if (!found) {
                         Transform newChild = Instantiate(childrenPrefabs[i]);
                         newChild.transform.position = initPos[i];
                         // Starts fully transparent; Respawn is then left to bring it in.

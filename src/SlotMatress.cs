@@ -72,8 +72,8 @@ namespace Zalmera
                 matress.transform.position = transform.position;
                 matress.transform.SetParent(transform);
 
-                SpriteRenderer[] srr = GetComponentsInChildren<SpriteRenderer>();
-                foreach (SpriteRenderer item in srr)
+                SpriteRenderer[] renderers = GetComponentsInChildren<SpriteRenderer>();
+                foreach (SpriteRenderer item in renderers)
                 {
                     item.sortingOrder = sortingOrder;
                 }

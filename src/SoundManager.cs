@@ -60,12 +60,12 @@ namespace Zalmera
 		/// </summary>
 		AudioController GetSoundObj(List<AudioController> list)
 		{
-            foreach (AudioController asrc in list) {
-                if(!asrc.IsPlaying && asrc.Reuse){
+            foreach (AudioController controller in list) {
+                if(!controller.IsPlaying && controller.Reuse){
 					// A reused controller may still carry an old loop setting, so it is reset
 					// before being handed out.
-					asrc.Loop = false;
-					return asrc;
+					controller.Loop = false;
+					return controller;
 				}
 			}
 			

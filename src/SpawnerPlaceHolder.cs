@@ -31,10 +31,10 @@ namespace Zalmera
         private void AtachToMouse(){
             // At 0 nothing spawns, so an empty box shows spriteStates[0] until Reset.
             if (counter == -1 || counter > 0) {
-                Transform go = Instantiate(prefab);
-                go.position = new Vector3(InputManager.Instance.GetMousePosition.x,InputManager.Instance.GetMousePosition.y,go.position.z);
-                go.GetComponent<PickController>().EnablePick();
-                go.parent = null;
+                Transform spawned = Instantiate(prefab);
+                spawned.position = new Vector3(InputManager.Instance.GetMousePosition.x,InputManager.Instance.GetMousePosition.y,spawned.position.z);
+                spawned.GetComponent<PickController>().EnablePick();
+                spawned.parent = null;
     
                 if (prefab.name.Contains ("Cookie")) {
                     EventsManager.Instance.TriggerShowHeart (HeartType.CookieBox);

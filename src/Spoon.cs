@@ -85,16 +85,16 @@ namespace Zalmera
             }
         }
 
-        private void HandleWasAttached(PlaceHolder obj)
+        private void HandleWasAttached(PlaceHolder ph)
         {
-            if (obj.tag == "LeftHandPlaceHolder") {
-                if (obj.GetComponentInParent<Character> ().Type == CharacterType.Toddler) {
+            if (ph.tag == "LeftHandPlaceHolder") {
+                if (ph.GetComponentInParent<Character> ().Type == CharacterType.Toddler) {
                     // The offset adds localPosition.x to itself, so x doubles along with the
                     // -0.167 y shift.
                     transform.localPosition = transform.localPosition + new Vector3(transform.localPosition.x, -0.1670001f,transform.localPosition.z);
                 }
-            } else if (obj.tag == "RightHandPlaceHolder") {
-                if (obj.GetComponentInParent<Character> ().Type == CharacterType.Toddler) {
+            } else if (ph.tag == "RightHandPlaceHolder") {
+                if (ph.GetComponentInParent<Character> ().Type == CharacterType.Toddler) {
                     transform.localPosition = transform.localPosition + new Vector3(transform.localPosition.x, -0.1670001f,transform.localPosition.z);
                 }
                 // Mirrors the spoon horizontally in the right hand.

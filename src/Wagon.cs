@@ -251,10 +251,10 @@ namespace Zalmera
             if(type == Type.Locomotive)
             {
                 Debug.DrawLine(transform.position + new Vector3(0f, 0.2f, 0f), transform.TransformPoint(new Vector3(-1.75f, 0.2f, 0f)), Color.black);
-                RaycastHit2D[] hit = Physics2D.LinecastAll(transform.position + new Vector3(0f, 0.2f, 0f), transform.TransformPoint(new Vector3(-1.75f, 0.2f, 0f)), pickLayer.value);
-                for(int i = 0; i < hit.Length; ++i)
+                RaycastHit2D[] hits = Physics2D.LinecastAll(transform.position + new Vector3(0f, 0.2f, 0f), transform.TransformPoint(new Vector3(-1.75f, 0.2f, 0f)), pickLayer.value);
+                for(int i = 0; i < hits.Length; ++i)
                 {
-                    if(hit[i].transform != null && hit[i].transform.tag == "Wagon")
+                    if(hits[i].transform != null && hits[i].transform.tag == "Wagon")
                     {
                         return true;
                     }

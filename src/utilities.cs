@@ -116,11 +116,7 @@ namespace Zalmera
         /// </summary>
         public static string[] SplitStringComma(string text)
         {
-            string[] strings;
-
-            strings = text.Split(new char[] { ',' });
-
-            return strings;
+            return text.Split(new char[] { ',' });
         }
 
         public static List<string> SplitStringToList(string text)
