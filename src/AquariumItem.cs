@@ -10,7 +10,7 @@ namespace Zalmera
         public SaveObject obj;
 
         /// <summary>
-        /// This is not written anywhere shown here.
+        /// Nothing sets it.
         /// </summary>
         public bool IsNew { get; set; }
     }

@@ -82,7 +82,7 @@ namespace Zalmera
         private Collider2D phHatColl, phUniformColl, phMaskColl, phBlanketColl, phMouthColl;
 
         /// <summary>
-        /// Reset on every mouse down but never read in the code shown.
+        /// Reset on every mouse down but never read.
         /// </summary>
         private bool oneTimeSound;
 
